@@ -1,0 +1,125 @@
+namespace SyveBex.CiscoSwitchHealthMonitor.Reports
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics.Contracts;
+
+    using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+    using SyveBex.NetflowAnalyser.Snmp;
+
+    /// <summary>
+    /// Fetches interface names, oper states and aliases, then polls the error counters (OIDs .14
+    /// and .20) once all three lists have arrived.
+    /// </summary>
+    public sealed class PacketErrorReport : PortBasedReport
+    {
+        private readonly IDictionary<Switch, SwitchState> switchStates;
+
+        private void ObjectInvariant()
+        {
+            Contract.Invariant(switchStates != null);
+        }
+
+        public override String Name
+        {
+            get { return "packet error"; }
+        }
+
+        public PacketErrorReport(SnmpSender snmpSender)
+        : base(snmpSender)
+        {
+            switchStates = new Dictionary<Switch, SwitchState>();
+        }
+
+        protected override void RunInternal(IEnumerable<Switch> switches)
+        {
+            // The base class runs first, then the per-switch state is cleared before any new
+            // responses arrive.
+            base.RunInternal(switches);
+
+            switchStates.Clear();
+
+            RequestInterfaceNames(switches);
+            RequestInterfaceOperStates(switches);
+            RequestInterfaceAliases(switches);
+        }
+
+        protected override void InterfaceNamesReceived(Switch @switch, Boolean success)
+        {
+            InterfaceResponseReceived(@switch, SwitchState.InterfaceNames, success);
+        }
+
+        protected override void InterfaceOperStatesReceived(Switch @switch, Boolean success)
+        {
+            InterfaceResponseReceived(@switch, SwitchState.InterfaceOperStates, success);
+        }
+
+        protected override void InterfaceAliasesReceived(Switch @switch, Boolean success)
+        {
+            InterfaceResponseReceived(@switch, SwitchState.InterfaceAliases, success);
+        }
+
+        protected override void CancelInternal()
+        {
+        }
+
+        /// <summary>
+        /// Responses come on several threads in any order, so each arrival ORs in its bit under the
+        /// lock.
+        /// </summary>
+        private void InterfaceResponseReceived(Switch @switch, SwitchState defaultState, Boolean success)
+        {
+            if (success)
+            {
+                Boolean switchResponsesRecieved;
+
+                SwitchState state;
+
+                lock (switchStates)
+                {
+                    if (!switchStates.TryGetValue(@switch, out state))
+                    {
+                        state = defaultState;
+                        switchStates.Add(@switch, state);
+                    }
+                    else
+                    {
+                        state = state | defaultState;
+                        switchStates[@switch] = state;
+                    }
+
+                    // Only the third success finds all bits set, so the counter request is sent
+                    // once per switch.
+                    switchResponsesRecieved = (state == (SwitchState.InterfaceNames | SwitchState.InterfaceOperStates | SwitchState.InterfaceAliases));
+                }
+
+                if (switchResponsesRecieved)
+                {
+                    var pdu = new Pdu(PduType.V2GetNext);
+                    pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.2.2.1.14"));
+                    pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.2.2.1.20"));
+
+                    SendRequest(@switch, pdu);
+                }
+            }
+            else
+            {
+                // A failure in any of the three fetches ends the switch at once as a switch-level
+                // failure.
+                SwitchComplete(@switch, false, true, 0);
+            }
+        }
+
+        /// <summary>
+        /// Bit flags, so the states can be combined.
+        /// </summary>
+        [Flags]
+        private enum SwitchState
+        {
+            NoResponse = 0,
+            InterfaceNames = 0x1,
+            InterfaceOperStates = 0x2,
+            InterfaceAliases = 0x4
+        }
+    }
+}
