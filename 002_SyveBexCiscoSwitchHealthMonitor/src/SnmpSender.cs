@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+using Switch = SyveBex.CiscoSwitchHealthMonitor.Nodes.Switch;
 using SyveBex.NetflowAnalyser.Snmp;
 
 namespace SyveBex.CiscoSwitchHealthMonitor

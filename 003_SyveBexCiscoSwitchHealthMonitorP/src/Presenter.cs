@@ -17,6 +17,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
     using SyveBex.CiscoSwitchHealthMonitor.Presentation.Utilities;
     using SyveBex.CiscoSwitchHealthMonitor.Snmp;
     using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+    using Switch = SyveBex.CiscoSwitchHealthMonitor.Nodes.Switch;
     using SyveBex.CiscoSwitchHealthMonitor.Reports;
     using SyveBex.CiscoSwitchHealthMonitor.Model;
     using SyveBex.CiscoSwitchHealthMonitor.Presentation.Properties;
@@ -910,6 +911,11 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
             // Only the last report started is tracked; cancelling through RequestCancelReport
             // reaches that report alone.
             currentReport = report;
+            int reportType = Array.IndexOf(new Report[] { errDisableReport, duplexReport, packetErrorReport,
+                reachabilityReport, hostNameReport, cpuLoadReport, ramUsageReport, inventoryReport, cdpNeighboursReport,
+                upTimeReport, macAddressReport, ipSearchReport, spanningTreeTypeReport, localTimeReport,
+                duplexMismatchReport, systemFaultsReport }, report);
+            CurrentReport = reportType < 0 ? (ReportType?)null : (ReportType)reportType;
 
             List<Switch> switchList = new List<Switch>(switches.Select(switchData => nodeMap[switchData]));
 
@@ -1346,7 +1352,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
             parent.Add(@switch);
 
             // State is applied after the switch has been added, once its data exists in the map.
-            @switch.Reachability = reachabilityState;
+            @switch.Reachability = (Reports.ReachabilityState)reachabilityState;
             @switch.HostName = hostname;
         }
 
@@ -1382,7 +1388,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
         /// Moving a group technically consists of having <c>GroupsRemoved</c> and <c>GroupsAdded</c> raised in rapid
         /// succession. Move requests therefore detach this handler while they move the group themselves.
         /// </remarks>
-        private void GroupsAdded(object sender, GroupEventArgs e)
+        private void GroupsAdded(object sender, Nodes.GroupEventArgs e)
         {
             var newGroupData = new List<GroupData>();
             foreach (var newChildGroup in e.Groups)
@@ -1401,7 +1407,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
         /// Moving a group technically consists of having <c>GroupsRemoved</c> and <c>GroupsAdded</c> raised in rapid
         /// succession. Move requests therefore detach this handler while they move the group themselves.
         /// </remarks>
-        private void GroupsRemoved(object sender, GroupEventArgs e)
+        private void GroupsRemoved(object sender, Nodes.GroupEventArgs e)
         {
             var removedData = new List<GroupData>();
             foreach (var childGroup in e.Groups)
@@ -1421,7 +1427,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
         /// Moving a switch technically consists of having <c>SwitchesRemoved</c> and <c>SwitchesAdded</c> raised in rapid
         /// succession. Move requests therefore detach this handler while they move the switch themselves.
         /// </remarks>
-        private void SwitchesAdded(object sender, SwitchEventArgs e)
+        private void SwitchesAdded(object sender, Nodes.SwitchEventArgs e)
         {
             var addedData = new List<SwitchData>();
             foreach (var child in e.Switches)
@@ -1440,7 +1446,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
         /// Moving a switch technically consists of having <c>SwitchesRemoved</c> and <c>SwitchesAdded</c> raised in rapid
         /// succession. Move requests therefore detach this handler while they move the switch themselves.
         /// </remarks>
-        private void SwitchesRemoved(object sender, SwitchEventArgs e)
+        private void SwitchesRemoved(object sender, Nodes.SwitchEventArgs e)
         {
             var removedData = new List<SwitchData>();
             foreach (var child in e.Switches)
@@ -1484,7 +1490,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
             {
                 // Same as for host names: changes for switches no longer in the map are ignored.
                 SwitchData switchData = nodeMap[e.Switch];
-                switchData.Reachability = e.NewReachability;
+                switchData.Reachability = (ReachabilityState)e.NewReachability;
                 OnSwitchesUpdated(new[] { switchData });
             }
             catch (KeyNotFoundException)
@@ -1523,7 +1529,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
                 // ignored, as are addresses already in the tree since those were filtered out
                 // beforehand.
                 int added = parent.Add(tempList);
-                int ignored = tempList.Count - added;
+                int ignored = e.Addresses.Count - added;
 
                 OnImportCompleted(new ImportCompletedEventArgs(added, ignored, e.Error));
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Diagnostics.Contracts;
 using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+using Switch = SyveBex.CiscoSwitchHealthMonitor.Nodes.Switch;
 using SyveBex.CiscoSwitchHealthMonitor.Snmp;
 using SyveBex.NetflowAnalyser.Snmp;
 

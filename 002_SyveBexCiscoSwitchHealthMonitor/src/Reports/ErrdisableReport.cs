@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+using Switch = SyveBex.CiscoSwitchHealthMonitor.Nodes.Switch;
 using SyveBex.CiscoSwitchHealthMonitor.Snmp;
 using SyveBex.NetflowAnalyser.Snmp;
 

@@ -5,6 +5,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
     using System.Diagnostics.Contracts;
 
     using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+    using SyveBex.CiscoSwitchHealthMonitor.Snmp;
     using SyveBex.NetflowAnalyser.Snmp;
 
     /// <summary>
@@ -61,6 +62,63 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
         protected override void CancelInternal()
         {
+        }
+
+        /// <summary>
+        /// Handles one step of the walk of the two error counter columns: reports an up port with
+        /// errors (inbound plus outbound), then asks for the next row.
+        /// </summary>
+        protected override void SnmpResultReceived(SnmpResponseEventArgs e)
+        {
+            if (e.Error != null || e.Reply.Pdu.ErrorStatus != ErrorStatus.NoError || e.Reply.Pdu.VariableBindings.Count != 2)
+            {
+                SwitchComplete(e.Switch, false, false, GetCompletedPortCount(e.Switch));
+                return;
+            }
+
+            VariableBinding inErrors = e.Reply.Pdu.VariableBindings[0];
+            VariableBinding outErrors = e.Reply.Pdu.VariableBindings[1];
+
+            // The walk has left the counter columns, so the switch is done.
+            if (!inErrors.Name.Matches("1.3.6.1.2.1.2.2.1.14") || !outErrors.Name.Matches("1.3.6.1.2.1.2.2.1.20"))
+            {
+                SwitchComplete(e.Switch, true, false, GetCompletedPortCount(e.Switch));
+                return;
+            }
+
+            var inCount = inErrors.Value as AsnCounter;
+            var outCount = outErrors.Value as AsnCounter;
+            if (inCount != null && outCount != null)
+            {
+                var port = inErrors.Name.Value[inErrors.Name.Value.Length - 1];
+                var errorCount = inCount.Value + outCount.Value;
+
+                var description = "Unknown " + port;
+                var alias = "Unknown " + port;
+                var up = false;
+                try
+                {
+                    description = GetInterfaceDescription(e.Switch, port);
+                    alias = GetInterfaceAlias(e.Switch, port);
+                    up = GetInterfaceOperState(e.Switch, port) == IfOperStatus.Up;
+                }
+                catch (KeyNotFoundException)
+                {
+                }
+
+                IncrementCompletedPortCount(e.Switch);
+
+                if (up && errorCount > 0)
+                {
+                    OnResultReceived(new PacketErrorReportResultReceivedEventArgs(e.Switch, description, alias, errorCount));
+                }
+            }
+
+            var pdu = new Pdu(PduType.V2GetNext);
+            pdu.VariableBindings.Add(new VariableBinding(inErrors.Name));
+            pdu.VariableBindings.Add(new VariableBinding(outErrors.Name));
+
+            SendRequest(e.Switch, pdu);
         }
 
         /// <summary>

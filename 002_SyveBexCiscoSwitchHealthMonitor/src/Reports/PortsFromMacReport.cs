@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+using Switch = SyveBex.CiscoSwitchHealthMonitor.Nodes.Switch;
 using SyveBex.NetflowAnalyser.Snmp;
 
 namespace SyveBex.CiscoSwitchHealthMonitor.Reports

@@ -1,4 +1,5 @@
 using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+using Switch = SyveBex.CiscoSwitchHealthMonitor.Nodes.Switch;
 using SyveBex.NetflowAnalyser.Snmp;
 using System.Diagnostics;
 

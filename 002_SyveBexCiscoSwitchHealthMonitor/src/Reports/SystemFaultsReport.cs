@@ -39,6 +39,66 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
         }
 
         /// <summary>
+        /// Adds up the catastrophic, critical and high severity fault counts of each reply, and
+        /// reports the three totals once the walk leaves the three columns.
+        /// </summary>
+        protected sealed override void SnmpResultReceived(SnmpResponseEventArgs e)
+        {
+            if (e.Error != null || e.Reply.Pdu.ErrorStatus != ErrorStatus.NoError)
+            {
+                this.SwitchComplete(e.Switch);
+                return;
+            }
+
+            SystemFaults faults;
+            lock (this.switchSystemFaults)
+            {
+                if (!this.switchSystemFaults.TryGetValue(e.Switch, out faults))
+                {
+                    faults = new SystemFaults();
+                    this.switchSystemFaults.Add(e.Switch, faults);
+                }
+            }
+
+            foreach (VariableBinding binding in e.Reply.Pdu.VariableBindings)
+            {
+                var count = binding.Value as AsnGauge;
+                if (binding.Name.Matches("1.3.6.1.4.1.9.9.243.1.1.1.6"))
+                {
+                    if (count != null) faults.AddCatastrophicFaults(count.Value);
+                }
+                else if (binding.Name.Matches("1.3.6.1.4.1.9.9.243.1.1.1.7"))
+                {
+                    if (count != null) faults.AddCriticalFaults(count.Value);
+                }
+                else if (binding.Name.Matches("1.3.6.1.4.1.9.9.243.1.1.1.8"))
+                {
+                    if (count != null) faults.AddHighSeverityFaults(count.Value);
+                }
+                else
+                {
+                    // The walk has gone past the three columns.
+                    if (faults.HasCatastrophicData || faults.HasCriticalData || faults.HasHighSeverityData)
+                    {
+                        this.OnResultReceived(new SystemFaultsReportResultReceivedEventArgs(e.Switch, faults.TotalCatastrophicFaults, faults.TotalCriticalFaults, faults.TotalHighSeverityFaults));
+                    }
+                    this.SwitchComplete(e.Switch);
+                    return;
+                }
+            }
+
+            if (e.Reply.Pdu.VariableBindings.Count == 0)
+            {
+                this.SwitchComplete(e.Switch);
+                return;
+            }
+
+            var pdu = new GetBulkRequestPdu(0, 50);
+            pdu.VariableBindings.Add(new VariableBinding(e.Reply.Pdu.VariableBindings.Last().Name));
+            this.SendRequest(e.Switch, pdu);
+        }
+
+        /// <summary>
         /// Fault counts for one switch; each severity keeps every value received, not just the last
         /// one.
         /// </summary>

@@ -10,6 +10,9 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation.Data
         /// <summary>Gets whether this <see cref="NodeData"/> is the root node.</summary>
         public bool IsRoot { get { return Parent == null; } }
 
+        /// <summary>Gets whether this <see cref="NodeData"/> is a group or a switch.</summary>
+        public NodeType NodeType { get { return this is GroupData ? NodeType.Group : NodeType.Switch; } }
+
         /// <summary>Initialises a new instance of the <see cref="NodeData"/> class.</summary>
         internal NodeData()
             : this(null)

@@ -59,7 +59,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation.Data
             // reflected here unless the setters are used.
             this.ip = switchNode.IP;
             this.hostname = switchNode.HostName;
-            this.Reachability = switchNode.Reachability;
+            this.Reachability = (ReachabilityState)switchNode.Reachability;
         }
 
         [ContractInvariantMethod]

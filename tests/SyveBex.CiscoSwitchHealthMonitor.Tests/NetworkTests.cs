@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using SyveBex.CiscoSwitchHealthMonitor.Presentation;
+using SyveBex.CiscoSwitchHealthMonitor.Presentation.Data;
+using Xunit;
+
+namespace SyveBex.CiscoSwitchHealthMonitor.Tests
+{
+    /// <summary>The network jobs, through the Presenter as the program joins it.</summary>
+    public class NetworkTests
+    {
+        [Fact]
+        public void StartsWithTheRootGroupAllWhenNoNetworkIsSaved()
+        {
+            using (var network = new TestNetwork())
+            {
+                Assert.Equal("All", network.Root.Name);
+                Assert.Empty(network.Root.Groups);
+                Assert.Empty(network.Root.Switches);
+            }
+        }
+
+        [Fact]
+        public void AddsGroupsAndSwitchesAndRefusesTheMistakesItChecksFor()
+        {
+            using (var network = new TestNetwork())
+            {
+                var addedGroups = new List<GroupData>();
+                var addedSwitches = new List<SwitchData>();
+                network.Presenter.GroupsAdded += (sender, e) => addedGroups.AddRange(e.Groups);
+                network.Presenter.SwitchesAdded += (sender, e) => addedSwitches.AddRange(e.Switches);
+
+                GroupData core = network.AddGroup(network.Root, "Core");
+                SwitchData theSwitch = network.AddSwitch(core, "127.0.0.2");
+
+                Assert.Equal(new[] { core }, addedGroups);
+                Assert.Equal(new[] { theSwitch }, addedSwitches);
+                Assert.Same(core, theSwitch.Parent);
+                Assert.Throws<InvalidIPException>(() => network.Presenter.AddSwitchRequest(core, "300.1.2.3"));
+                Assert.Throws<DuplicateIPException>(() => network.Presenter.AddSwitchRequest(network.Root, "127.0.0.2"));
+                Assert.Throws<DuplicateGroupNameException>(() => network.Presenter.AddGroupRequest(network.Root, "Core"));
+                Assert.Throws<InvalidGroupNameException>(() => network.Presenter.AddGroupRequest(network.Root, ""));
+            }
+        }
+
+        [Fact]
+        public void RenamesMovesAndDeletesGroupsAndSwitches()
+        {
+            using (var network = new TestNetwork())
+            {
+                GroupData core = network.AddGroup(network.Root, "Core");
+                GroupData edge = network.AddGroup(network.Root, "Edge");
+                GroupData floor = network.AddGroup(edge, "Floor 1");
+                SwitchData first = network.AddSwitch(core, "127.0.0.2");
+                network.AddSwitch(floor, "127.0.0.3");
+                var updated = new List<GroupData>();
+                var moved = new List<NodeData>();
+                var removed = new List<NodeData>();
+                network.Presenter.GroupsUpdated += (sender, e) => updated.AddRange(e.Groups);
+                network.Presenter.GroupsMoved += (sender, e) => moved.AddRange(e.Groups);
+                network.Presenter.SwitchesMoved += (sender, e) => moved.AddRange(e.Switches);
+                network.Presenter.GroupsRemoved += (sender, e) => removed.AddRange(e.Groups);
+                network.Presenter.SwitchesRemoved += (sender, e) => removed.AddRange(e.Switches);
+
+                network.Presenter.RenameGroupRequest(core, "Backbone");
+                Assert.Equal("Backbone", core.Name);
+                Assert.Equal(new[] { core }, updated);
+                Assert.Throws<DuplicateGroupNameException>(() => network.Presenter.RenameGroupRequest(core, "Edge"));
+
+                network.Presenter.MoveSwitchRequest(first, edge);
+                network.Presenter.MoveGroupRequest(floor, core);
+                Assert.Equal(new NodeData[] { first, floor }, moved);
+                Assert.Same(edge, first.Parent);
+                Assert.Equal(new[] { floor }, core.Groups);
+
+                network.Presenter.DeleteNodeRequest(first);
+                network.Presenter.DeleteNodeRequest(core);
+                Assert.Contains(first, removed);
+                Assert.Contains(core, removed);
+                Assert.Equal(new[] { edge }, network.Root.Groups);
+                Assert.Empty(network.Root.ChildSwitches);
+            }
+        }
+
+        [Fact]
+        public void ImportsTheAddressesOfATextFileIntoAGroup()
+        {
+            using (var network = new TestNetwork())
+            {
+                GroupData group = network.AddGroup(network.Root, "Imported");
+                network.AddSwitch(network.Root, "127.0.0.2");
+                string file = Path.Combine(network.Directory, "switches.txt");
+                File.WriteAllText(file, "core 127.0.0.2\r\nedge 127.0.0.3, 127.0.0.4\r\nnot one: 127.0.0.300\r\n127.0.0.3\r\n");
+                var started = false;
+                var progress = new List<int>();
+                var added = new List<SwitchData>();
+                ImportCompletedEventArgs completed = null;
+                var done = new ManualResetEventSlim();
+                network.Presenter.ImportStarted += (sender, e) => started = true;
+                network.Presenter.ImportProgressChanged += (sender, e) => progress.Add(e.ProgressPercent);
+                network.Presenter.SwitchesAdded += (sender, e) => added.AddRange(e.Switches);
+                network.Presenter.ImportCompleted += (sender, e) => { completed = e; done.Set(); };
+
+                network.Presenter.ImportSwitches(group, file);
+
+                TestNetwork.Wait(done, () => completed);
+                Assert.True(started);
+                Assert.Equal(100, progress.Last());
+                Assert.Equal(new[] { "127.0.0.3", "127.0.0.4" }, added.Select(s => s.IP.ToString()).OrderBy(ip => ip));
+                Assert.Equal(2, completed.ImportedCount);
+                Assert.Equal(1, completed.SkippedCount);
+                Assert.Equal(2, group.Switches.Count());
+            }
+        }
+
+        [Fact]
+        public void ExportsTheChosenSwitchesToCsv()
+        {
+            using (var network = new TestNetwork())
+            {
+                SwitchData first = network.AddSwitch(network.Root, "127.0.0.2");
+                network.AddSwitch(network.Root, "127.0.0.3");
+                string file = Path.Combine(network.Directory, "switches.csv");
+                var started = false;
+                var done = new ManualResetEventSlim();
+                network.Presenter.ExportStarted += (sender, e) => started = true;
+                network.Presenter.ExportCompleted += (sender, e) => done.Set();
+
+                network.Presenter.ExportSwitches(new HashSet<SwitchData> { first }, file);
+
+                TestNetwork.Wait(done, () => true);
+                Assert.True(started);
+                string[] lines = File.ReadAllLines(file);
+                Assert.Equal(2, lines.Length);
+                Assert.Equal("127.0.0.2,", lines[1]);
+            }
+        }
+
+        [Fact]
+        public void SavesTheNetworkOnShutdownAndShowsItOnTheNextStart()
+        {
+            using (var network = new TestNetwork())
+            {
+                GroupData core = network.AddGroup(network.Root, "Core");
+                network.AddGroup(core, "Floor 1");
+                network.AddSwitch(core, "127.0.0.2");
+                network.AddSwitch(network.Root, "127.0.0.3");
+
+                network.Presenter.Shutdown();
+                Assert.True(File.Exists(Path.Combine(network.Directory, "Network.xml")));
+                network.Start();
+
+                GroupData loaded = network.Root.Groups.Single();
+                Assert.Equal("Core", loaded.Name);
+                Assert.Equal("Floor 1", loaded.Groups.Single().Name);
+                Assert.Equal("127.0.0.2", loaded.Switches.Single().IP.ToString());
+                Assert.Equal("127.0.0.3", network.Root.Switches.Single().IP.ToString());
+            }
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using SyveBex.CiscoSwitchHealthMonitor.Presentation;
+using SyveBex.CiscoSwitchHealthMonitor.Presentation.Data;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SyveBex.CiscoSwitchHealthMonitor.Tests
+{
+    /// <summary>
+    /// A started Presenter in a fresh working directory (where it keeps Network.xml), holding the
+    /// product OID file as the program's folder does.
+    /// </summary>
+    internal sealed class TestNetwork : IDisposable
+    {
+        private readonly string previousDirectory = Environment.CurrentDirectory;
+
+        public TestNetwork(Action<Presenter> subscribe = null)
+        {
+            Directory = Path.Combine(Path.GetTempPath(), "cshm-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(Directory);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CISCO-PRODUCTS-MIB.oid"),
+                Path.Combine(Directory, "CISCO-PRODUCTS-MIB.oid"));
+            Environment.CurrentDirectory = Directory;
+            Start(subscribe);
+        }
+
+        public string Directory { get; private set; }
+
+        public Presenter Presenter { get; private set; }
+
+        public GroupData Root { get; private set; }
+
+        /// <summary>Starts a new Presenter on the same working directory.</summary>
+        public void Start(Action<Presenter> subscribe = null)
+        {
+            Presenter = new Presenter();
+            Presenter.BuildTree += (sender, e) => Root = e.Root;
+            if (subscribe != null)
+                subscribe(Presenter);
+            Presenter.Initialise();
+        }
+
+        public GroupData AddGroup(GroupData parent, string name)
+        {
+            Presenter.AddGroupRequest(parent, name);
+            return parent.Groups.Single(group => group.Name == name);
+        }
+
+        public SwitchData AddSwitch(GroupData parent, string ip)
+        {
+            Presenter.AddSwitchRequest(parent, ip);
+            return parent.Switches.Single(theSwitch => theSwitch.IP.ToString() == ip);
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = previousDirectory;
+            try
+            {
+                System.IO.Directory.Delete(Directory, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+
+        /// <summary>Waits for an event that a report thread raises.</summary>
+        public static T Wait<T>(ManualResetEventSlim done, Func<T> result, int seconds = 60)
+        {
+            Assert.True(done.Wait(TimeSpan.FromSeconds(seconds)), "timed out");
+            return result();
+        }
+    }
+}
