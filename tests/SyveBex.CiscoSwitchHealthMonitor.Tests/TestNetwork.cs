@@ -57,6 +57,35 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
             return parent.Switches.Single(theSwitch => theSwitch.IP.ToString() == ip);
         }
 
+        /// <summary>
+        /// Adds the simulated switches that stubs/switches/start serves (and the given addresses)
+        /// to the root group, with settings that talk to them.
+        /// </summary>
+        public IList<SwitchData> AddSimulatedSwitches(params string[] more)
+        {
+            Presenter.SetSettings("public", 1000, 1, 10, 500, 1, 20);
+            return new[] { "127.0.0.2", "127.0.0.3", "127.0.0.4" }.Concat(more)
+                .Select(ip => AddSwitch(Root, ip)).ToList();
+        }
+
+        /// <summary>
+        /// Runs a report through the presenter and waits for its completion: the results it
+        /// raised, and its completion event.
+        /// </summary>
+        public static Tuple<List<T>, ReportCompletedEventArgs> Run<T>(Action<EventHandler<T>> results,
+            Action<EventHandler<ReportCompletedEventArgs>> completed, Action request)
+        {
+            var received = new List<T>();
+            ReportCompletedEventArgs end = null;
+            var done = new ManualResetEventSlim();
+            results((sender, e) => { lock (received) received.Add(e); });
+            completed((sender, e) => { end = e; done.Set(); });
+            request();
+            Wait(done, () => end);
+            lock (received)
+                return Tuple.Create(new List<T>(received), end);
+        }
+
         public void Dispose()
         {
             Environment.CurrentDirectory = previousDirectory;
