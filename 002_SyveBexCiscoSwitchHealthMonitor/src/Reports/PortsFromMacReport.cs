@@ -68,7 +68,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
                 foreach (var vlan in vlans)
                 {
-                    var pdu = new Pdu(PduType.GetNextRequest);
+                    var pdu = new Pdu(PduType.GetRequest);
                     pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.17.4.3.1.2." + macOid));
 
                     lock (this.requestVlans)
@@ -94,8 +94,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             else if (e.Reply.Pdu.VariableBindings.Count == 1)
             {
                 var currentVariableBinding = e.Reply.Pdu.VariableBindings[0];
-                // A GetNext reply may come from a later table, so the returned name is checked
-                // against the expected prefix before it is processed.
+                // The returned name is checked against the expected prefix before it is
+                // processed.
                 if (currentVariableBinding.Name.Matches("1.3.6.1.2.1.17.4.3.1.2"))
                 {
                     var result = ProcessBridgePort(e.Switch, e.RequestID, currentVariableBinding);
@@ -150,7 +150,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             // GetBridgePort already maps 0 to null, so the zero check here adds nothing.
             if (!bridgePort.HasValue || bridgePort.Value == 0) { return true; }
 
-            var pdu = new Pdu(PduType.GetNextRequest);
+            var pdu = new Pdu(PduType.GetRequest);
             pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.17.1.4.1.2." + bridgePort.Value));
 
             lock (this.requestVlans)
@@ -174,7 +174,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             var ifIndex = GetInterfaceIndex(binding);
             if (!ifIndex.HasValue) { return true; }
 
-            var pdu = new Pdu(PduType.GetNextRequest);
+            var pdu = new Pdu(PduType.GetRequest);
             pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.31.1.1.1.1." + ifIndex.Value));
             pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.31.1.1.1.18." + ifIndex.Value));
 
