@@ -124,7 +124,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
             // thread that owns the form.
             if (this.InvokeRequired)
             {
-                Extensions.Invoke(this, (MethodInvoker)((IProgressView)this).Show);
+                Utilities.Extensions.Invoke(this, (MethodInvoker)((IProgressView)this).Show);
                 return;
             }
 
@@ -139,7 +139,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
         /// </summary>
         void IProgressView.Hide()
         {
-            Extensions.Invoke(this, (MethodInvoker)this.Hide);
+            Utilities.Extensions.Invoke(this, (MethodInvoker)this.Hide);
         }
 
         /// <summary>

@@ -2,8 +2,6 @@ using System;
 using System.Drawing.Drawing2D;
 using System.Threading;
 using System.Windows.Forms;
-using SyveBex.CiscoSwitchHealthMonitor.Data;
-using SyveBex.CiscoSwitchHealthMonitor.Domain;
 using SyveBex.CiscoSwitchHealthMonitor.Presentation;
 using SyveBex.CiscoSwitchHealthMonitor.View.Properties;
 using SyveBex.CiscoSwitchHealthMonitor.View.Utilities;
@@ -143,7 +141,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
             this.btnCancelReport.Click += (sender, e) => this.CancelCurrentReport();
             this.mnuCopyResult.Click += (sender, e) => this.CopySelectedResults();
             this.chkRemoveDuplicates.CheckedChanged += (sender, e) => this.ToggleRemoveDuplicates();
-            this.lnkWebsiteLink.LinkClicked += (sender, e) => this.OpenWebsite();
+            this.lnkWebsiteLink.LinkClicked += (sender, e) => OpenWebsite();
             tabContainer.Deselected += (sender, e) =>
                 {
                     // Settings are saved whenever the user leaves the settings tab, not only on

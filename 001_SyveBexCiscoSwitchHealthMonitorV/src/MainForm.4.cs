@@ -9,8 +9,6 @@ using System.Windows.Forms;
 using SyveBex.CiscoSwitchHealthMonitor.Presentation;
 using SyveBex.CiscoSwitchHealthMonitor.Presentation.Data;
 using SyveBex.CiscoSwitchHealthMonitor.View.Dialogs;
-using SyveBex.CiscoSwitchHealthMonitor.View.RestoreForm;
-using SyveBex.CiscoSwitchHealthMonitor.View.Dialogs.Reports;
 using SyveBex.CiscoSwitchHealthMonitor.View.Properties;
 using SyveBex.CiscoSwitchHealthMonitor.View.Utilities;
 
@@ -832,15 +830,15 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
             // The same variable is reused for each state count, and each count is written to its
             // label right away.
             numTotalSwitches = rootNodeData.ChildSwitches.Count(switchData =>
-                switchData.Reachability == ReachabilityState.Reachable
+                switchData.Reachability == ReachabilityState.Both
             );
-            // Reachable switches go to the green label.
+            // Switches that answer ping and SNMP go to the green label.
             this.lblGreenSwitchesCount.Text = numTotalSwitches.ToString();
 
             numTotalSwitches = rootNodeData.ChildSwitches.Count(switchData =>
-                switchData.Reachability == ReachabilityState.WriteUnreachable
+                switchData.Reachability == ReachabilityState.PingReachable
             );
-            // WriteUnreachable switches go to the yellow label.
+            // Switches that answer ping only go to the yellow label.
             this.lblYellowSwitchesCount.Text = numTotalSwitches.ToString();
 
             numTotalSwitches = rootNodeData.ChildSwitches.Count(switchData =>
@@ -858,10 +856,10 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
             TreeNode rootNode = this.switchDisplay.Nodes[0];
             GroupData rootNodeData = (GroupData)this.nodeMap[rootNode];
 
-            // Only switches that are fully Reachable are counted here. WriteUnreachable switches
+            // Only switches that answer both ping and SNMP are counted here. Ping-only switches
             // are excluded.
             Int32 numReachableSwitches = rootNodeData.ChildSwitches.Count(switchData =>
-                switchData.Reachability == ReachabilityState.Reachable
+                switchData.Reachability == ReachabilityState.Both
             );
             this.reachableSwitchesCount.Text = string.Format(
                 "{0} reachable switches", numReachableSwitches

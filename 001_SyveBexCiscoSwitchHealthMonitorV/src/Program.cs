@@ -1,0 +1,17 @@
+using System;
+using System.Windows.Forms;
+
+namespace SyveBex.CiscoSwitchHealthMonitor.View
+{
+    /// <summary>
+    /// Starts the program.
+    /// </summary>
+    internal static class Program
+    {
+        [STAThread]
+        private static void Main()
+        {
+            Application.Run(new MainForm());
+        }
+    }
+}
