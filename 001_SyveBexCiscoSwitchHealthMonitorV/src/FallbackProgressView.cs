@@ -19,6 +19,12 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
         /// </summary>
         private IContainer components;
 
+        /// <summary>
+        /// Set while IProgressView.Hide ends the dialog, so that its close is not taken for the
+        /// user's.
+        /// </summary>
+        private bool hiding;
+
         private ProgressBar progressBar;
 
         private Button btnCancel;
@@ -95,7 +101,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
             // Closes for any other reason pass through.
             this.FormClosing += (sender, e) =>
             {
-                if (e.CloseReason == CloseReason.UserClosing)
+                if (e.CloseReason == CloseReason.UserClosing && !this.hiding)
                 {
                     e.Cancel = true;
                     this.Cancel();
@@ -131,6 +137,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
             ((IProgressView)this).Update(0);
             btnCancel.Enabled = true;
             // ShowDialog blocks the calling thread until the form is hidden or closed.
+            this.hiding = false;
             this.ShowDialog();
         }
 
@@ -139,7 +146,14 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
         /// </summary>
         void IProgressView.Hide()
         {
-            Utilities.Extensions.Invoke(this, (MethodInvoker)this.Hide);
+            // Ending the dialog through its result hides it and gives the other windows back
+            // their input; a plain Hide leaves them disabled on Mono, whose close is then
+            // reported as the user's.
+            Utilities.Extensions.Invoke(this, (MethodInvoker)(() =>
+            {
+                this.hiding = true;
+                this.DialogResult = DialogResult.OK;
+            }));
         }
 
         /// <summary>

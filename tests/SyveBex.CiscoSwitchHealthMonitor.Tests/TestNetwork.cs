@@ -19,14 +19,15 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
     {
         private readonly string previousDirectory = Environment.CurrentDirectory;
 
-        public TestNetwork(Action<Presenter> subscribe = null)
+        public TestNetwork(Action<Presenter> subscribe = null, bool start = true)
         {
             Directory = Path.Combine(Path.GetTempPath(), "cshm-" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(Directory);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CISCO-PRODUCTS-MIB.oid"),
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(TestNetwork).Assembly.Location), "CISCO-PRODUCTS-MIB.oid"),
                 Path.Combine(Directory, "CISCO-PRODUCTS-MIB.oid"));
             Environment.CurrentDirectory = Directory;
-            Start(subscribe);
+            if (start)
+                Start(subscribe);
         }
 
         public string Directory { get; private set; }

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using System.Net.NetworkInformation;
+using SyveBex.CiscoSwitchHealthMonitor.Presentation;
+using SyveBex.CiscoSwitchHealthMonitor.Presentation.Data;
+using Xunit;
+
+namespace SyveBex.CiscoSwitchHealthMonitor.Tests
+{
+    /// <summary>
+    /// What the window's report tests leave out, through the Presenter, against the simulated
+    /// switches that stubs/switches/start serves.
+    /// </summary>
+    public class SearchReportTests
+    {
+        [Fact]
+        public void CompletesAMacAddressSearchThatFindsTheAddressNowhere()
+        {
+            using (var network = new TestNetwork())
+            {
+                IList<SwitchData> switches = network.AddSimulatedSwitches();
+
+                var run = TestNetwork.Run<MacAddressReportResultEventArgs>(h => network.Presenter.MacAddressReportResultReceived += h,
+                    h => network.Presenter.MacAddressReportCompleted += h,
+                    () => network.Presenter.RequestMacAddressReport(switches, "public", PhysicalAddress.Parse("00-11-22-33-44-55")));
+
+                Assert.Empty(run.Item1);
+                Assert.False(run.Item2.Cancelled);
+                Assert.Equal(3, run.Item2.ProcessedSwitchCount);
+            }
+        }
+    }
+}
