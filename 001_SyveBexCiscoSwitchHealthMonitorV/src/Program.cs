@@ -11,6 +11,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
         [STAThread]
         private static void Main()
         {
+            Application.EnableVisualStyles();
             Application.Run(new MainForm());
         }
     }

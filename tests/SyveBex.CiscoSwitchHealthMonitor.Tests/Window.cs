@@ -27,6 +27,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
             {
                 try
                 {
+                    // As Program starts it.
+                    Application.EnableVisualStyles();
                     Form = new MainForm();
                     Form.Shown += (sender, e) => shown.Set();
                     Application.Run(Form);
