@@ -382,7 +382,6 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
             this.reachabilityReportCount = Math.Max(0, this.reachabilityReportCount - 1);
             this.UpdateRunningCounts();
             this.updaterTimer_Tick(this, EventArgs.Empty);
-            this.UpdateReachabilityIcons(this.switchDisplay.Nodes[0]);
         }
 
         #endregion

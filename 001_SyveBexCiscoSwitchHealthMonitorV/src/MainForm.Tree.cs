@@ -162,7 +162,6 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
                 foreach (SwitchData childSwitch in group.Switches)
                     node.Nodes.Add(this.CreateNode(childSwitch));
             }
-            this.UpdateTreeNodeImage(node);
             return node;
         }
 

@@ -11,7 +11,7 @@ namespace SyveBex.NetflowAnalyser.Snmp
 
     public enum ErrorStatus
     {
-        NoError = 0, TooBig = 1, NoSuchName = 2, BadValue = 3, ReadOnly = 4, GenErr = 5
+        NoError = 0
     }
 
     public enum AsnType

@@ -1,3 +1,4 @@
+using System;
 using SyveBex.CiscoSwitchHealthMonitor.Presentation;
 using SyveBex.CiscoSwitchHealthMonitor.Presentation.Data;
 
@@ -20,9 +21,19 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View.Dialogs
 
         protected override bool Accept(string value)
         {
+            return AcceptGroupName(() => this.presenter.AddGroupRequest(this.parentGroup, value),
+                "The group already holds a group with this name.");
+        }
+
+        /// <summary>
+        /// Makes the presenter's request with the name, or tells the user why the presenter
+        /// refused it.
+        /// </summary>
+        internal static bool AcceptGroupName(Action request, string duplicateMessage)
+        {
             try
             {
-                this.presenter.AddGroupRequest(this.parentGroup, value);
+                request();
                 return true;
             }
             catch (InvalidGroupNameException)
@@ -31,7 +42,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View.Dialogs
             }
             catch (DuplicateGroupNameException)
             {
-                return Refuse("The group already holds a group with this name.", "Duplicate Group Name");
+                return Refuse(duplicateMessage, "Duplicate Group Name");
             }
         }
     }

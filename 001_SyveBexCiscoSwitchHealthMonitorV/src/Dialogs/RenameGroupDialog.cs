@@ -20,19 +20,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View.Dialogs
 
         protected override bool Accept(string value)
         {
-            try
-            {
-                this.presenter.RenameGroupRequest(this.group, value);
-                return true;
-            }
-            catch (InvalidGroupNameException)
-            {
-                return Refuse("Please enter a name for the group.", "Invalid Group Name");
-            }
-            catch (DuplicateGroupNameException)
-            {
-                return Refuse("The parent group already holds a group with this name.", "Duplicate Group Name");
-            }
+            return AddGroupDialog.AcceptGroupName(() => this.presenter.RenameGroupRequest(this.group, value),
+                "The parent group already holds a group with this name.");
         }
     }
 }

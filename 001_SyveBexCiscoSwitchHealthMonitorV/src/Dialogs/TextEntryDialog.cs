@@ -10,6 +10,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View.Dialogs
     internal abstract class TextEntryDialog : Form
     {
         private readonly Label lblValue;
+        private readonly TextBox txtValue;
         private readonly Button btnOK;
         private readonly Button btnCancel;
 
@@ -32,8 +33,6 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View.Dialogs
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = caption;
         }
-
-        protected TextBox txtValue { get; private set; }
 
         /// <summary>
         /// Takes the trimmed value, or tells the user why not and returns false.
