@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
+using System.Threading.Tasks;
 using SyveBex.CiscoSwitchHealthMonitor.Presentation;
 using SyveBex.CiscoSwitchHealthMonitor.Presentation.Data;
 using Xunit;
@@ -26,6 +28,27 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
                 Assert.Empty(run.Item1);
                 Assert.False(run.Item2.Cancelled);
                 Assert.Equal(3, run.Item2.ProcessedSwitchCount);
+            }
+        }
+
+        [Fact]
+        public void CancelsAReportWhoseProgressWaitsForTheCancellingThread()
+        {
+            // The window shows progress through a call that waits for its own thread, and that
+            // thread is where a click cancels the report.
+            using (var network = new TestNetwork())
+            {
+                IList<SwitchData> switches = network.AddSimulatedSwitches();
+                var cancelled = new TaskCompletionSource<bool>();
+                network.Presenter.UpTimeReportProgressChanged += (sender, e) =>
+                    cancelled.TrySetResult(Task.Run(() => network.Presenter.CancelUpTimeReport()).Wait(TimeSpan.FromSeconds(10)));
+
+                var run = TestNetwork.Run<UpTimeReportResultEventArgs>(h => network.Presenter.UpTimeReportResultReceived += h,
+                    h => network.Presenter.UpTimeReportCompleted += h,
+                    () => network.Presenter.RequestUpTimeReport(switches, "public"));
+
+                Assert.True(cancelled.Task.Result, "the cancel waited for the reply being handled");
+                Assert.True(run.Item2.Cancelled);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -10,25 +11,36 @@ using Xunit;
 namespace SyveBex.CiscoSwitchHealthMonitor.Tests
 {
     /// <summary>
-    /// The program's main window as Program starts it, on its own UI thread (under Xvfb), with
-    /// the means to drive it as its user does: its controls, menus and dialogs.
+    /// The program's main window as Program starts it (under Xvfb), with the means to drive it as
+    /// its user does: its controls, menus and dialogs.
     /// </summary>
+    /// <remarks>
+    /// Every window of the test process runs, one after another, on one long-lived UI thread:
+    /// Mono's X11 driver keeps process-wide state (the clipboard's and the input method's windows,
+    /// the wake-up of waiting message loops) that a second UI thread, or one that has ended,
+    /// leaves unserved.
+    /// </remarks>
     internal sealed class Window : IDisposable
     {
-        private readonly Thread thread;
+        private static readonly BlockingCollection<Action> Runs = StartUIThread();
+
+        private static Window previous;
+
+        private readonly ManualResetEventSlim ended = new ManualResetEventSlim();
         private Exception failure;
 
         public Window()
         {
+            Assert.True(previous == null || previous.ended.IsSet, "an earlier window did not close");
+            previous = this;
             var shown = new ManualResetEventSlim();
             // Mono's file dialogs open on the desktop folder and complain when it is missing.
             System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
-            thread = new Thread(() =>
+            Runs.Add(() =>
             {
                 try
                 {
                     // As Program starts it.
-                    Application.EnableVisualStyles();
                     Form = new MainForm();
                     Form.Shown += (sender, e) => shown.Set();
                     Application.Run(Form);
@@ -38,12 +50,28 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
                     failure = e;
                     shown.Set();
                 }
+                finally
+                {
+                    ended.Set();
+                }
+            });
+            Assert.True(shown.Wait(TimeSpan.FromSeconds(60)), "the window did not show");
+            Assert.Null(failure);
+        }
+
+        private static BlockingCollection<Action> StartUIThread()
+        {
+            var runs = new BlockingCollection<Action>();
+            var thread = new Thread(() =>
+            {
+                Application.EnableVisualStyles();
+                foreach (Action run in runs.GetConsumingEnumerable())
+                    run();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
-            Assert.True(shown.Wait(TimeSpan.FromSeconds(60)), "the window did not show");
-            Assert.Null(failure);
+            return runs;
         }
 
         public MainForm Form { get; private set; }
@@ -51,18 +79,49 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
         /// <summary>Runs on the UI thread and waits for it.</summary>
         public T Do<T>(Func<T> function)
         {
+            Settle();
             return (T)Form.Invoke(function);
         }
 
         public void Do(Action action)
         {
+            Settle();
             Form.Invoke(action);
         }
 
         /// <summary>Runs on the UI thread without waiting: for what opens a modal dialog.</summary>
         public void Begin(Action action)
         {
+            Settle();
             Form.BeginInvoke(action);
+        }
+
+        /// <summary>
+        /// Waits until the UI thread's innermost message loop is not that of a dialog that has
+        /// been closed. Mono runs invoked calls inside its wait for the next window message, so a
+        /// dialog that one of them closes ends its loop only at that message (the window's
+        /// half-second timer at the latest), whereas a user's click is one. A call made before
+        /// then would run inside the finished dialog's loop; the main window, closed there, would
+        /// never end its own.
+        /// </summary>
+        private void Settle()
+        {
+            if (!Form.InvokeRequired)
+                return;
+            Type loopThread = typeof(Application).GetNestedType("MWFThread", BindingFlags.NonPublic);
+            FieldInfo closing = typeof(Form).GetField("closing", BindingFlags.Instance | BindingFlags.NonPublic);
+            Func<bool> inClosedDialog = () =>
+            {
+                object current = loopThread.GetProperty("Current", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+                var loop = (ApplicationContext)loopThread.GetProperty("Context", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(current);
+                return loop.MainForm != null && loop.MainForm.Modal && (bool)closing.GetValue(loop.MainForm);
+            };
+            DateTime end = DateTime.UtcNow.AddSeconds(60);
+            while ((bool)Form.Invoke(inClosedDialog))
+            {
+                Assert.True(DateTime.UtcNow < end, "timed out waiting for a closed dialog's loop to end");
+                Thread.Sleep(50);
+            }
         }
 
         /// <summary>A private field of the window (a control, say), read on the UI thread.</summary>
@@ -191,10 +250,10 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
 
         public void Close()
         {
-            if (thread.IsAlive)
+            if (!ended.IsSet)
             {
                 Begin(() => Form.Close());
-                Assert.True(thread.Join(TimeSpan.FromSeconds(30)), "the window did not close");
+                Assert.True(ended.Wait(TimeSpan.FromSeconds(30)), "the window did not close");
             }
         }
 

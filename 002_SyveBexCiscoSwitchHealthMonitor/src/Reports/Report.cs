@@ -252,18 +252,21 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 		/// <param name="switch">The completed Switch.</param>
 		protected void SwitchComplete(Switch @switch)
 		{
-			// Complete runs while the completedSwitches lock is held, and Cleanup takes the same
-			// lock again. This works because the lock is re-entrant on the same thread.
+			// The events are raised after the completedSwitches lock is released: a handler may
+			// wait for the thread that cancels the report, and Cleanup takes the same lock.
+			bool lastSwitch;
 			lock (completedSwitches)
 			{
 				completedSwitches.Add(@switch);
-				OnProgressChanged();
 
 				// Equality, not greater-or-equal, so completing a switch after Complete has
 				// cleared the sets does not trigger Complete again.
-				if (completedSwitches.Count == switches.Count)
-					Complete();
+				lastSwitch = completedSwitches.Count == switches.Count;
 			}
+			OnProgressChanged();
+
+			if (lastSwitch)
+				Complete();
 		}
 
 		#endregion
