@@ -34,6 +34,9 @@ namespace SyveBex.CiscoSwitchHealthMonitor
 
         public void ExportAsync(HashSet<Switch> switches, Object state = null)
         {
+            // Reset here rather than in Export, so a cancel that comes before the work item starts
+            // is kept.
+            this.cancelled = false;
             // Runs on a pool thread; any exception from Export is passed to Completed instead of
             // being thrown.
             ThreadPool.QueueUserWorkItem(delegate (Object waitCallback)
@@ -52,7 +55,6 @@ namespace SyveBex.CiscoSwitchHealthMonitor
         {
             // Reset on every run, so the same exporter can be used again.
             this.lastPercentage = 0;
-            this.cancelled = false;
             var total = switches.Count;
             var written = 0;
             // The file is overwritten, not appended to.
@@ -61,6 +63,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor
                 streamWriter.WriteLine(CsvHeader);
                 foreach (var switchItem in switches)
                 {
+                    // A cancel stops the export before the next row; the rows written stay.
+                    if (this.cancelled) { return; }
                     // Values are written without quoting, so a host name containing a comma shifts
                     // the columns.
                     streamWriter.WriteLine("{0},{1}", switchItem.IP, switchItem.HostName);
@@ -68,6 +72,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor
                     UpdateProgress(written, total);
                 }
             }
+            // A cancel that comes after the last row has nothing left to stop.
+            this.cancelled = false;
         }
 
         public void Cancel() { this.cancelled = true; }

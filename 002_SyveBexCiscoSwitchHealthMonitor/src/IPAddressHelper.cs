@@ -2,6 +2,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor
 {
     using System;
     using System.Net;
+    using System.Net.Sockets;
     using System.Text.RegularExpressions;
 
     /// <summary>
@@ -21,8 +22,9 @@ namespace SyveBex.CiscoSwitchHealthMonitor
         public static Boolean TryParse(String ipString, out IPAddress address)
         {
             // IPAddress.TryParse accepts forms such as "10.1" or IPv6, so the regex also requires
-            // four dotted octets.
+            // four dotted octets, and the address must be IPv4 (an IPv6 address can end in them).
             if (IPAddress.TryParse(ipString, out address) &&
+                address.AddressFamily == AddressFamily.InterNetwork &&
                 !address.Equals(MinAddress) &&
                 !address.Equals(MaxAddress) &&
                 Regex.IsMatch(ipString, IPv4AddressRegex, RegexOptions.Compiled))

@@ -262,6 +262,12 @@ namespace SyveBex.CiscoSwitchHealthMonitor
                 bool isComplete = pingRequest.Complete();
                 if (isComplete)
                 {
+                    // The request leaves the lookup once complete; pings still out hold it themselves.
+                    lock (this.pingRequests)
+                    {
+                        this.pingRequests.Remove(pingRequest);
+                    }
+
                     int currentActivePingsCount = Interlocked.Add(ref this.activePingsCount, -this.PingsPerHost);
 
                     if (currentActivePingsCount < 0)

@@ -807,8 +807,9 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
         /// </summary>
         public override void RequestCancelReport()
         {
-            // This cancels only the report most recently started through RunReport.
-            currentReport.Cancel();
+            // This cancels only the report most recently started through RunReport, if there is one.
+            if (currentReport != null)
+                currentReport.Cancel();
         }
 
         #region Report

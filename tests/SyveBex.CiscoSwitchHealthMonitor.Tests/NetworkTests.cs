@@ -84,5 +84,22 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
                 Assert.Empty(network.Root.ChildSwitches);
             }
         }
+
+        [Fact]
+        public void StopsACancelledExportKeepingTheRowsWritten()
+        {
+            using (var network = new TestNetwork())
+            {
+                var switches = new HashSet<SwitchData>(network.AddSimulatedSwitches());
+                string file = Path.Combine(network.Directory, "switches.csv");
+                var done = new ManualResetEventSlim();
+                network.Presenter.ExportProgressChanged += (sender, e) => network.Presenter.CancelExport();
+                network.Presenter.ExportCompleted += (sender, e) => done.Set();
+
+                network.Presenter.ExportSwitches(switches, file);
+
+                Assert.Equal(2, TestNetwork.Wait(done, () => File.ReadAllLines(file).Length));
+            }
+        }
     }
 }

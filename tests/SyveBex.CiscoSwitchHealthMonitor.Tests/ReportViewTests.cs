@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using SyveBex.CiscoSwitchHealthMonitor.View;
 using SyveBex.CiscoSwitchHealthMonitor.View.Dialogs;
+using SyveBex.CiscoSwitchHealthMonitor.View.Utilities;
 using Xunit;
 
 namespace SyveBex.CiscoSwitchHealthMonitor.Tests
@@ -254,6 +255,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
                 Assert.Equal(new[] { "6%", "12%", "35%" }, loads());
                 clickColumn(1);
                 Assert.Equal(new[] { "35%", "12%", "6%" }, loads());
+                Assert.True(new AlphanumComparatorFast().Compare("Rack 10000000000000000002", "Rack 10000000000000000010") < 0);
 
                 window.Do(() =>
                 {

@@ -39,6 +39,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
             using (var network = new TestNetwork())
             {
                 IList<SwitchData> switches = network.AddSimulatedSwitches();
+                network.Presenter.RequestCancelReport(); // no report has run yet: nothing to cancel
                 var cancelled = new TaskCompletionSource<bool>();
                 network.Presenter.UpTimeReportProgressChanged += (sender, e) =>
                     cancelled.TrySetResult(Task.Run(() => network.Presenter.CancelUpTimeReport()).Wait(TimeSpan.FromSeconds(10)));

@@ -134,12 +134,9 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View.Utilities
                     }
                     else
                     {
-                        // parse the first chunk to number
-                        long wholeNumber1 = long.Parse(chunkX);
-                        // parse the second chunk to number
-                        long wholeNumber2 = long.Parse(chunkY);
-                        // relative order of the two numbers
-                        result = wholeNumber1.CompareTo(wholeNumber2);
+                        // Digit runs of the same significant length are in numeric order when
+                        // compared digit by digit, even where they are too long for a number type.
+                        result = Math.Sign(string.CompareOrdinal(chunkX.TrimStart('0'), chunkY.TrimStart('0')));
                     }
                 }
                 else

@@ -20,7 +20,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             NoResponse = 0,
             InterfaceNames = 1 << 0,
             InterfaceOperStates = 1 << 1,
-            InterfaceAliases = 1 << 2
+            InterfaceAliases = 1 << 2,
+            Failed = 1 << 3
         }
 
         /// <summary>
@@ -119,8 +120,17 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             }
             else
             {
-                // Any failed interface table ends the switch with zero completed ports.
-                SwitchComplete(@switch, false, true, 0);
+                // The first failed interface table ends the switch with zero completed ports; the
+                // Failed bit keeps a later one from ending it again.
+                SwitchState state;
+                lock (readySwitches)
+                {
+                    readySwitches.TryGetValue(@switch, out state);
+                    readySwitches[@switch] = state | SwitchState.Failed;
+                }
+
+                if ((state & SwitchState.Failed) == 0)
+                    SwitchComplete(@switch, false, true, 0);
             }
         }
 

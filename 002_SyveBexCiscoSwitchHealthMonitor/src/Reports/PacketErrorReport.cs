@@ -162,9 +162,17 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             }
             else
             {
-                // A failure in any of the three fetches ends the switch at once as a switch-level
-                // failure.
-                SwitchComplete(@switch, false, true, 0);
+                // The first failure among the three fetches ends the switch at once as a
+                // switch-level failure; the Failed bit keeps a later one from ending it again.
+                SwitchState state;
+                lock (switchStates)
+                {
+                    switchStates.TryGetValue(@switch, out state);
+                    switchStates[@switch] = state | SwitchState.Failed;
+                }
+
+                if ((state & SwitchState.Failed) == 0)
+                    SwitchComplete(@switch, false, true, 0);
             }
         }
 
@@ -177,7 +185,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             NoResponse = 0,
             InterfaceNames = 0x1,
             InterfaceOperStates = 0x2,
-            InterfaceAliases = 0x4
+            InterfaceAliases = 0x4,
+            Failed = 0x8
         }
     }
 }

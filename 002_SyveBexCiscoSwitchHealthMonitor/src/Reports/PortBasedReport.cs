@@ -44,18 +44,17 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     // Interlocked because switches may complete on different threads.
                     Interlocked.Increment(ref this.switchFailures);
                 }
-                else if(successfulPorts > 0)
+                else
                 {
                     var portCount = 0;
                     try
                     {
-                        // A switch with no known interface count leaves portCount at 0, so the
-                        // difference added is negative.
+                        // A switch with no known interface count adds no port failures.
                         portCount = this.GetInterfaceCount(@switch);
+                        var unsuccessfulPorts = portCount - successfulPorts;
+                        Interlocked.Add(ref this.portFailures, unsuccessfulPorts);
                     }
                     catch (KeyNotFoundException) { }
-                    var unsuccessfulPorts = portCount - successfulPorts;
-                    Interlocked.Add(ref this.portFailures, unsuccessfulPorts);
                 }
             }
             this.SwitchComplete(@switch);

@@ -108,6 +108,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     var result = ProcessIfIndex(e.Switch, e.RequestID, currentVariableBinding);
                     if (result) { CompleteRequest(e.Switch); }
                 }
+                // A name outside the expected tables ends this VLAN's chain with nothing found.
+                else { CompleteRequest(e.Switch); }
             }
             else if (e.Reply.Pdu.VariableBindings.Count == 2)
             {
@@ -118,6 +120,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     var result = ProcessIfData(e.Switch, e.RequestID, nameBinding, aliasBinding);
                     if (result) { CompleteRequest(e.Switch); }
                 }
+                else { CompleteRequest(e.Switch); }
             }
         }
 

@@ -138,8 +138,11 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 		/// </summary>
 		public void Cancel()
 		{
-			// Subclass cleanup runs before the token is cancelled and the report is completed.
-			// Complete runs even if the report already finished.
+			// Subclass cleanup runs before the token is cancelled and the report is completed. A
+			// report that is not running has nothing to cancel and is not completed again.
+			if (!running)
+				return;
+
 			CancelInternal();
 
 			if (snmpCancellationToken != null)
