@@ -36,6 +36,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
         {
             WithWindow(window => Assert.Equal(new[]
                 {
+                    "127.0.0.3 | GigabitEthernet0/1 | Uplink to core-sw1 | Half",
                     "127.0.0.3 | GigabitEthernet0/2 | Reception PC | Half",
                     "127.0.0.4 | GigabitEthernet1/0/1 | Uplink to core-sw1 | Half",
                 },
@@ -175,7 +176,9 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Tests
         {
             WithWindow(window => Assert.Equal(new[]
                 {
+                    "127.0.0.2 (core-sw1) | GigabitEthernet1/0/1 (Full) | GigabitEthernet0/1 (Half) | 127.0.0.3 (access-sw2)",
                     "127.0.0.2 (core-sw1) | GigabitEthernet1/0/2 (Full) | GigabitEthernet1/0/1 (Half) | 127.0.0.4 (access-sw3)",
+                    "127.0.0.3 | GigabitEthernet0/1 (Half) | GigabitEthernet1/0/1 (Full) | 127.0.0.2 (core-sw1)",
                     "127.0.0.4 | GigabitEthernet1/0/1 (Half) | GigabitEthernet1/0/2 (Full) | 127.0.0.2 (core-sw1)",
                 },
                 ViewTests.RunReport(window, "mnuFindDuplexMismatch")));

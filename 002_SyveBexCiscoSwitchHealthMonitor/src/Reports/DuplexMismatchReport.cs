@@ -242,8 +242,12 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             // without flooding the network.
             GetBulkRequestPdu pdu = new GetBulkRequestPdu(0, 50);
             // A GetBulk from the bare table root returns the first rows of that table;
-            // HandleStage2 continues the walk from there.
+            // HandleStage2 continues the walk from there. The Cisco tables are indexed by module
+            // and port, so their interface index column is walked beside them.
             pdu.VariableBindings.Add(new VariableBinding(duplexTableOid));
+            string ifIndexColumn = GetPortIfIndexName(duplexTableOid);
+            if (ifIndexColumn != null)
+                pdu.VariableBindings.Add(new VariableBinding(ifIndexColumn));
             SendRequest(e.Switch, pdu);
         }
 
@@ -260,10 +264,10 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
         private void HandleStage2(SnmpResponseEventArgs e, SwitchCdpInfo cdpInfo)
         {
             string oid = cdpInfo.DuplexTableOid.ToString();
-            // This is the resume point for the next bulk request and is captured before the loop,
-            // so it is always the final name in the reply, even if that name has already left the
-            // table.
-            AsnObjectIdentifier nextOid = e.Reply.Pdu.VariableBindings.Last().Name;
+            string ifIndexColumn = GetPortIfIndexName(cdpInfo.DuplexTableOid);
+            // This is the resume point for the next bulk request: the last duplex row in the
+            // reply, used only when every binding stayed inside the table.
+            AsnObjectIdentifier nextOid = null;
 
             bool exitLoop = false;
 
@@ -273,9 +277,10 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                 // table"; the first binding outside it marks the end of the walk.
                 if (binding.Name.Matches(oid))
                 {
-                    // The last sub-identifier of a duplex table instance is used as the ifIndex.
-                    // For example, the name 1.3.6.1.2.1.10.7.2.1.19.10101 yields the key 10101.
-                    int originalIfIndex = binding.Name.Value.Last();
+                    // The row's interface index is the key. For example, the name
+                    // 1.3.6.1.2.1.10.7.2.1.19.10101 yields the key 10101.
+                    int originalIfIndex = GetInterfaceIndex(binding.Name, e.Reply.Pdu.VariableBindings);
+                    nextOid = binding.Name;
                     DuplexState? state = GetDuplexState(binding);
 
                     // Rows whose value maps to no DuplexState, such as an unmapped C2900 value,
@@ -286,6 +291,10 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                         // continued walk returned an already-seen row.
                         cdpInfo.InterfaceDuplexValues.Add(originalIfIndex, state.Value);
                     }
+                }
+                else if (ifIndexColumn != null && binding.Name.Matches(ifIndexColumn))
+                {
+                    // The interface index of a row of a Cisco table, read above.
                 }
                 else
                 {
@@ -311,6 +320,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     // walking the table from the last OID received.
                     GetBulkRequestPdu nextPdu = new GetBulkRequestPdu(0, 50);
                     nextPdu.VariableBindings.Add(new VariableBinding(nextOid.ToString()));
+                    if (ifIndexColumn != null)
+                        nextPdu.VariableBindings.Add(new VariableBinding(GetPortIfIndexName(nextOid)));
                     SendRequest(e.Switch, nextPdu);
                 }
                 else if (exitLoop && cdpInfo.InterfaceDuplexValues.Count > 0)

@@ -115,6 +115,11 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     // dot3StatsDuplexStatus
                     request.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.10.7.2.1.19"));
 
+                    // portIfIndex and c2900PortIfIndex: the interface index of the first row of
+                    // the two Cisco tables, which are indexed by module and port.
+                    request.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.5.1.4.1.1.11"));
+                    request.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.87.1.4.1.1.25"));
+
                     SendRequest(@switch, request);
                 }
             }
@@ -236,9 +241,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
             if (duplex.Type == AsnType.Integer)
             {
-                // The last index of the binding name is used as the port number for the interface
-                // lookups.
-                var port = type.Value[type.Value.Length - 1];
+                // The row's interface index is used as the port number for the interface lookups.
+                var port = GetInterfaceIndex(type, e.Reply.Pdu.VariableBindings);
 
                 // Used when the port has no entry in the names table, e.g. "Unknown 5" for port 5.
                 var description = "Unknown " + port;
@@ -284,10 +288,14 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                 }
             }
 
-            // Continuing from the returned name walks the same column to its next row.
+            // Continuing from the returned name walks the same column to its next row, with the
+            // next row's interface index cell in a Cisco port table.
             var pair = new VariableBinding(type);
             var reply = new Pdu(PduType.GetNext);
             reply.VariableBindings.Add(pair);
+            var ifIndexName = GetPortIfIndexName(type);
+            if (ifIndexName != null)
+                reply.VariableBindings.Add(new VariableBinding(ifIndexName));
 
             SendRequest(e.Switch, reply);
         }

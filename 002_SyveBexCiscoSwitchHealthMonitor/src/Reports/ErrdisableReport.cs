@@ -38,6 +38,9 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 			{
 				Pdu requestData = new Pdu(PduType.GetNext);
 				requestData.VariableBindings.Add(new VariableBinding(SnmpOids.PortStatus));
+				// portIfIndex: the interface index of the first row, as the table is indexed by
+				// module and port.
+				requestData.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.5.1.4.1.1.11"));
 				SendRequest(@switch, requestData);
 			}
 			else
@@ -68,9 +71,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
 			if (value.Type == AsnType.Integer)
 			{
-				// The last number of the returned OID is the port index, which is used to look up
-				// the port's name.
-				int port = replyOid.Value[replyOid.Value.Length - 1];
+				// The row's interface index is used to look up the port's name.
+				int port = GetInterfaceIndex(replyOid, e.Reply.Pdu.VariableBindings);
 				string portDescription = "Unknown " + port;
 				try
 				{
@@ -98,6 +100,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 			VariableBinding vb = new VariableBinding(replyOid);
 			Pdu pdu = new Pdu(PduType.GetNext);
 			pdu.VariableBindings.Add(vb);
+			pdu.VariableBindings.Add(new VariableBinding(GetPortIfIndexName(replyOid)));
 			SendRequest(e.Switch, pdu);
 		}
 

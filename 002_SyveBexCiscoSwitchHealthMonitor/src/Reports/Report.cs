@@ -785,6 +785,36 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 			return switchInterfaceOperStates[@switch].Count(kp => kp.Value == IfOperStatus.Up);
 		}
 
+		/// <summary>
+		/// Gets the interface index of the row that a name lies in. The Cisco port tables are
+		/// indexed by module and port, so a row of theirs takes the value of its portIfIndex or
+		/// c2900PortIfIndex cell among the bindings; other tables end in the interface index.
+		/// </summary>
+		/// <param name="name">The name of a cell of the row.</param>
+		/// <param name="bindings">The bindings that the row came in.</param>
+		/// <returns>The interface index.</returns>
+		protected static int GetInterfaceIndex(AsnObjectIdentifier name, IEnumerable<VariableBinding> bindings)
+		{
+			var ifIndexName = GetPortIfIndexName(name);
+			var ifIndex = bindings.FirstOrDefault(binding => binding.Name.ToString() == ifIndexName);
+			return ifIndex != null && ifIndex.Value is AsnInteger ? ((AsnInteger)ifIndex.Value).Value : name.Value[name.Value.Length - 1];
+		}
+
+		/// <summary>
+		/// Gets the name of the portIfIndex or c2900PortIfIndex cell in the row of a Cisco port
+		/// table that a name lies in (the column itself for a column), or null for a name in
+		/// another table.
+		/// </summary>
+		/// <param name="name">The name of a cell of the row.</param>
+		/// <returns>The name of the row's interface index cell.</returns>
+		protected static string GetPortIfIndexName(AsnObjectIdentifier name)
+		{
+			var column = name.Matches("1.3.6.1.4.1.9.5.1.4.1.1") ? "1.3.6.1.4.1.9.5.1.4.1.1.11"
+				: name.Matches("1.3.6.1.4.1.9.9.87.1.4.1.1") ? "1.3.6.1.4.1.9.9.87.1.4.1.1.25" : null;
+			// The row index follows the column sub-id, at the same place in both names.
+			return column == null ? null : column + string.Concat(name.Value.Skip(column.Split('.').Length).Select(arc => "." + arc));
+		}
+
 		#endregion
 
 		#region Private methods
