@@ -69,6 +69,10 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 			}
 
 			SwitchCdpInfo switchCdpInfo = this.GetOrCreateSwitchCdpInfo(e.Switch);
+			// Only the first reply starts with sysName; its next two bindings are the hardware
+			// entity starting points, which fall outside their columns on a switch with fewer
+			// than two entity rows.
+			bool firstReply = e.Reply.Pdu.VariableBindings[0].Name.Matches("1.3.6.1.2.1.1.5");
 			foreach (VariableBinding binding in e.Reply.Pdu.VariableBindings) {
 				if (binding.Value is SnmpV2Error) {
 					continue;
@@ -111,6 +115,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 					} else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.8")) {
 						cacheEntry.CdpCachePlatform = GetString(binding);
 					}
+				} else if (firstReply && e.Reply.Pdu.VariableBindings.IndexOf(binding) < 3) {
+					// A hardware entity starting point outside its column gives no platform.
 				} else {
 					// Reached the end of the requested data, print out the cached enries and return
 					foreach (CdpCacheEntry cacheEntry in switchCdpInfo.CacheEntries.Values) {
