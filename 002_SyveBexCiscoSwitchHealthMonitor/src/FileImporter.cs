@@ -35,6 +35,9 @@ namespace SyveBex.CiscoSwitchHealthMonitor
         /// </summary>
         public void ImportAsync(Object state = null)
         {
+            // Reset here rather than in Import, so a Cancel made before the work item starts is
+            // kept.
+            cancelled = false;
             ThreadPool.QueueUserWorkItem(waitCallback =>
                 {
                     Exception exception = null;
@@ -62,9 +65,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor
         {
             IList<IPAddress> ipAddresses = new List<IPAddress>();
 
-            // These are reset on each call, so a Cancel made before Import starts is lost.
+            // Reset on each call.
             lastPercentage = 0;
-            cancelled = false;
 
             String line;
 
