@@ -117,8 +117,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
                     // portIfIndex and c2900PortIfIndex: the interface index of the first row of
                     // the two Cisco tables, which are indexed by module and port.
-                    request.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.5.1.4.1.1.11"));
-                    request.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.87.1.4.1.1.25"));
+                    request.VariableBindings.Add(new VariableBinding(SnmpOids.PortIfIndex));
+                    request.VariableBindings.Add(new VariableBinding(SnmpOids.C2900PortIfIndex));
 
                     SendRequest(@switch, request);
                 }

@@ -40,7 +40,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 				requestData.VariableBindings.Add(new VariableBinding(SnmpOids.PortStatus));
 				// portIfIndex: the interface index of the first row, as the table is indexed by
 				// module and port.
-				requestData.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.5.1.4.1.1.11"));
+				requestData.VariableBindings.Add(new VariableBinding(SnmpOids.PortIfIndex));
 				SendRequest(@switch, requestData);
 			}
 			else

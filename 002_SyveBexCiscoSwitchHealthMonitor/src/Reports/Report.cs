@@ -809,8 +809,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 		/// <returns>The name of the row's interface index cell.</returns>
 		protected static string GetPortIfIndexName(AsnObjectIdentifier name)
 		{
-			var column = name.Matches("1.3.6.1.4.1.9.5.1.4.1.1") ? "1.3.6.1.4.1.9.5.1.4.1.1.11"
-				: name.Matches("1.3.6.1.4.1.9.9.87.1.4.1.1") ? "1.3.6.1.4.1.9.9.87.1.4.1.1.25" : null;
+			var column = name.Matches("1.3.6.1.4.1.9.5.1.4.1.1") ? SnmpOids.PortIfIndex
+				: name.Matches("1.3.6.1.4.1.9.9.87.1.4.1.1") ? SnmpOids.C2900PortIfIndex : null;
 			// The row index follows the column sub-id, at the same place in both names.
 			return column == null ? null : column + string.Concat(name.Value.Skip(column.Split('.').Length).Select(arc => "." + arc));
 		}

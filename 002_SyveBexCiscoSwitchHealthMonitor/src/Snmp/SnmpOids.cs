@@ -10,6 +10,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Snmp
 		internal const string EtherLikePortDuplex = "1.3.6.1.2.1.10.7.2.1.19";
 		internal const string C2900PortDuplexStatus = "1.3.6.1.4.1.9.9.87.1.4.1.1.32";
 		internal const string PortStatus = "1.3.6.1.4.1.9.5.1.4.1.1.23";
+		internal const string PortIfIndex = "1.3.6.1.4.1.9.5.1.4.1.1.11";
+		internal const string C2900PortIfIndex = "1.3.6.1.4.1.9.9.87.1.4.1.1.25";
 		internal const string InterfaceIndex = "1.3.6.1.2.1.2.2.1.1";
 		internal const string InterfaceDescription = "1.3.6.1.2.1.2.2.1.2"; //ifDesc, gives port name and speed
 		internal const string InterfaceOperationalState = "1.3.6.1.2.1.2.2.1.8"; //ifOperStatus, gives ifindex x up/down
