@@ -45,10 +45,10 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 				// The first three bindings are scalar starting points and are non-repeaters,
 				// taking one next value each; only the CDP cache table repeats, up to 50 rows.
 				var pdu = new GetBulkRequestPdu(3, 50);
-				pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.1.5"));
+				pdu.VariableBindings.Add(new VariableBinding(SnmpOids.Hostname));
 				pdu.VariableBindings.Add(new VariableBinding(new AsnObjectIdentifier("1.3.6.1.2.1.47.1.1.1.1.13.1")));
 				pdu.VariableBindings.Add(new VariableBinding(new AsnObjectIdentifier("1.3.6.1.2.1.47.1.1.1.1.2.1")));
-				pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.23.1.2.1"));
+				pdu.VariableBindings.Add(new VariableBinding(SnmpOids.CdpCacheTable));
 				this.SendRequest(@switch, pdu);
 			} else {
 				// A switch whose interface names could not be read is finished at once, with
@@ -72,17 +72,17 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 			// Only the first reply starts with sysName; its next two bindings are the hardware
 			// entity starting points, which fall outside their columns on a switch with fewer
 			// than two entity rows.
-			bool firstReply = e.Reply.Pdu.VariableBindings[0].Name.Matches("1.3.6.1.2.1.1.5");
+			bool firstReply = e.Reply.Pdu.VariableBindings[0].Name.Matches(SnmpOids.Hostname);
 			foreach (VariableBinding binding in e.Reply.Pdu.VariableBindings) {
 				if (binding.Value is SnmpV2Error) {
 					continue;
 				}
 
-				if (binding.Name.Matches("1.3.6.1.2.1.1.5")) {
+				if (binding.Name.Matches(SnmpOids.Hostname)) {
 					// Get the hostname
 					switchCdpInfo.Hostname = GetHostname(binding);
 				}
-				else if (binding.Name.Matches("1.3.6.1.2.1.47.1.1.1.1.13")) {
+				else if (binding.Name.Matches(SnmpOids.EntPhysicalModelName)) {
 					// Get the hardware platform information
 					string platform = GetString(binding);
 					// Only a non-empty value is kept, so the fallback below can still fill in the
@@ -91,28 +91,28 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 						switchCdpInfo.HardwarePlatform = platform;
 					}
 				}
-				else if (binding.Name.Matches("1.3.6.1.2.1.47.1.1.1.1.2")) {
+				else if (binding.Name.Matches(SnmpOids.EntPhysicalDescr)) {
 					// Sometimes the hardware platform isn't in 1.3.6.1.2.1.47.1.1.1.1.13
 					if (string.IsNullOrEmpty(switchCdpInfo.HardwarePlatform)) {
 						switchCdpInfo.HardwarePlatform = GetString(binding);
 					}
 				}
-				else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1")) {
+				else if (binding.Name.Matches(SnmpOids.CdpCacheTable)) {
 					// Search through CDP cache table, the cache value for a particular binding is in the name after
 					// 1.3.6.1.4.1.9.9.23.1.2.1, the field id is in the next id after that, and the index follows.
 					CdpCacheEntry cacheEntry = switchCdpInfo.GetOrCreateCacheEntry(binding.Name.Value[binding.Name.Value.Length - 1]);
 					cacheEntry.CdpCacheIfIndex = binding.Name.Value[binding.Name.Value.Length - 2];
-					if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.3")) {
+					if (binding.Name.Matches(SnmpOids.CdpCacheAddressType)) {
 						cacheEntry.CdpCacheAddressType = GetAddressType(binding);
-					} else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.4")) {
+					} else if (binding.Name.Matches(SnmpOids.CdpCacheAddress)) {
 						cacheEntry.CdpCacheAddress = GetAddress(binding);
-					} else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.7")) {
+					} else if (binding.Name.Matches(SnmpOids.CdpCacheDevicePort)) {
 						cacheEntry.CdpCacheDevicePort = GetPort(binding);
-					} else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.17")) {
+					} else if (binding.Name.Matches(SnmpOids.CdpCacheSysName)) {
 						cacheEntry.CdpCacheSysName = GetSysName(binding);
-					} else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.6")) {
+					} else if (binding.Name.Matches(SnmpOids.CdpCacheDeviceId)) {
 						cacheEntry.CdpCacheDeviceId = GetSysName(binding);
-					} else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.8")) {
+					} else if (binding.Name.Matches(SnmpOids.CdpCachePlatform)) {
 						cacheEntry.CdpCachePlatform = GetString(binding);
 					}
 				} else if (firstReply && e.Reply.Pdu.VariableBindings.IndexOf(binding) < 3) {

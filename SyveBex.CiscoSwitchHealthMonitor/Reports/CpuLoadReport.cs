@@ -5,6 +5,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
     using System.Linq;
 
     using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+    using SyveBex.CiscoSwitchHealthMonitor.Snmp;
     using SyveBex.NetflowAnalyser.Snmp;
 
     /// <summary>
@@ -33,7 +34,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
             // The arguments are 0 and 50, asking for up to 50 rows in each round trip.
             var pdu = new GetBulkRequestPdu(0, 50);
-            pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.109.1.1.1.1.8"));
+            pdu.VariableBindings.Add(new VariableBinding(SnmpOids.CpuTotal5MinRev));
 
             SendRequest(switches, pdu);
         }
@@ -63,7 +64,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
             foreach (var binding in e.Reply.Pdu.VariableBindings)
             {
-                if (binding.Name.Matches("1.3.6.1.4.1.9.9.109.1.1.1.1.8"))
+                if (binding.Name.Matches(SnmpOids.CpuTotal5MinRev))
                 {
                     var usageGauge = binding.Value as AsnGauge;
 

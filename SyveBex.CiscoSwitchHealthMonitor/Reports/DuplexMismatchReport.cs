@@ -134,9 +134,9 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
                 // The order of these bindings matters: HandleStage1 reads them by position, index
                 // 0 to 2, and prefers them in this order.
-                pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.87.1.4.1.1.32"));
-                pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.10.7.2.1.19"));
-                pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.5.1.4.1.1.10"));
+                pdu.VariableBindings.Add(new VariableBinding(SnmpOids.C2900PortDuplexStatus));
+                pdu.VariableBindings.Add(new VariableBinding(SnmpOids.EtherLikePortDuplex));
+                pdu.VariableBindings.Add(new VariableBinding(SnmpOids.PortDuplex));
                 SendRequest(@switch, pdu);
             }
             else
@@ -211,20 +211,20 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             // The first table that both matched its root and returned a non-error value wins. A
             // device exposing both the C2900 and EtherLike tables is therefore read from the C2900
             // table only.
-            if (bindings[0].Name.Matches("1.3.6.1.4.1.9.9.87.1.4.1.1.32")
+            if (bindings[0].Name.Matches(SnmpOids.C2900PortDuplexStatus)
                 && !(bindings[0].Value is SnmpV2Error))
             {
-                duplexTableOid = new AsnObjectIdentifier("1.3.6.1.4.1.9.9.87.1.4.1.1.32");
+                duplexTableOid = new AsnObjectIdentifier(SnmpOids.C2900PortDuplexStatus);
             }
-            else if (bindings[1].Name.Matches("1.3.6.1.2.1.10.7.2.1.19")
+            else if (bindings[1].Name.Matches(SnmpOids.EtherLikePortDuplex)
                 && !(bindings[1].Value is SnmpV2Error))
             {
-                duplexTableOid = new AsnObjectIdentifier("1.3.6.1.2.1.10.7.2.1.19");
+                duplexTableOid = new AsnObjectIdentifier(SnmpOids.EtherLikePortDuplex);
             }
-            else if (bindings[2].Name.Matches("1.3.6.1.4.1.9.5.1.4.1.1.10")
+            else if (bindings[2].Name.Matches(SnmpOids.PortDuplex)
                 && !(bindings[2].Value is SnmpV2Error))
             {
-                duplexTableOid = new AsnObjectIdentifier("1.3.6.1.4.1.9.5.1.4.1.1.10");
+                duplexTableOid = new AsnObjectIdentifier(SnmpOids.PortDuplex);
             }
 
             // If none of the three tables is present, there is nothing to compare against
@@ -334,8 +334,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     // Non-repeaters is 1, so sysName is fetched once as a single GetNext, and the
                     // remaining 50 repetitions walk the CDP cache table starting at its root.
                     GetBulkRequestPdu pdu = new GetBulkRequestPdu(1, 50);
-                    pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.1.5"));
-                    pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.23.1.2.1"));
+                    pdu.VariableBindings.Add(new VariableBinding(SnmpOids.Hostname));
+                    pdu.VariableBindings.Add(new VariableBinding(SnmpOids.CdpCacheTable));
                     SendRequest(e.Switch, pdu);
                 }
             }
@@ -367,11 +367,11 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
                 // Only the sysName binding from the first reply in this stage should reach this
                 // branch. Later replies are continuation walks inside the CDP table.
-                if (binding.Name.Matches("1.3.6.1.2.1.1.5"))
+                if (binding.Name.Matches(SnmpOids.Hostname))
                 {
                     cdpInfo.Hostname = GetHostname(binding);
                 }
-                else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1"))
+                else if (binding.Name.Matches(SnmpOids.CdpCacheTable))
                 {
                     // A CDP cache instance ends in ifIndex.deviceIndex. The last sub-identifier
                     // keys the entry and the one before it is the local ifIndex. For example, the
@@ -382,29 +382,29 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     // These column checks rely on Matches being a prefix test. Because .1.1.17 is
                     // tested before .1.1.1 could ever be, no column here prefixes another that
                     // appears earlier in the chain.
-                    if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.3"))
+                    if (binding.Name.Matches(SnmpOids.CdpCacheAddressType))
                     {
                         cacheEntry.CdpCacheAddressType = GetAddressType(binding);
                     }
-                    else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.4"))
+                    else if (binding.Name.Matches(SnmpOids.CdpCacheAddress))
                     {
                         cacheEntry.CdpCacheAddress = GetAddress(binding);
                     }
-                    else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.7"))
+                    else if (binding.Name.Matches(SnmpOids.CdpCacheDevicePort))
                     {
                         cacheEntry.CdpCacheDevicePort = GetPort(binding);
                     }
-                    else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.17"))
+                    else if (binding.Name.Matches(SnmpOids.CdpCacheSysName))
                     {
                         // sysName is preferred over device ID when the neighbour is reported, but
                         // either one is enough for the entry to count as complete.
                         cacheEntry.CdpCacheSysName = GetSysName(binding);
                     }
-                    else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.6"))
+                    else if (binding.Name.Matches(SnmpOids.CdpCacheDeviceId))
                     {
                         cacheEntry.CdpCacheDeviceId = GetSysName(binding);
                     }
-                    else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.12"))
+                    else if (binding.Name.Matches(SnmpOids.CdpCacheDuplex))
                     {
                         // The neighbour duplex column is decoded with the same EtherLike value
                         // mapping as that table, as GetDuplexState shows.
@@ -457,7 +457,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
         {
             // Each branch is chosen by the table the binding came from, because every table
             // encodes duplex with a different set of values.
-            if (binding.Name.Matches("1.3.6.1.2.1.10.7.2.1.19"))
+            if (binding.Name.Matches(SnmpOids.EtherLikePortDuplex))
             {
                 EtherLikeDuplexState value = (EtherLikeDuplexState)((AsnInteger)binding.Value).Value;
                 if (value == EtherLikeDuplexState.Unknown)
@@ -475,7 +475,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     return DuplexState.Full;
                 }
             }
-            else if (binding.Name.Matches("1.3.6.1.4.1.9.9.87.1.4.1.1.32"))
+            else if (binding.Name.Matches(SnmpOids.C2900PortDuplexStatus))
             {
                 // Only Half and Full are mapped from the C2900 table. Any other value returns null
                 // and the interface is left out.
@@ -489,13 +489,13 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     return DuplexState.Full;
                 }
             }
-            else if (binding.Name.Matches("1.3.6.1.4.1.9.5.1.4.1.1.10"))
+            else if (binding.Name.Matches(SnmpOids.PortDuplex))
             {
                 // CatOS values are cast straight to DuplexState without checking, so this relies
                 // on DuplexState using the same numbering as the CatOS table.
                 return (DuplexState)((AsnInteger)binding.Value).Value;
             }
-            else if (binding.Name.Matches("1.3.6.1.4.1.9.9.23.1.2.1.1.12"))
+            else if (binding.Name.Matches(SnmpOids.CdpCacheDuplex))
             {
                 EtherLikeDuplexState value = (EtherLikeDuplexState)((AsnInteger)binding.Value).Value;
                 if (value == EtherLikeDuplexState.Unknown)

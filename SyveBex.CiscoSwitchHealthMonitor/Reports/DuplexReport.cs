@@ -107,13 +107,13 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     var request = new Pdu(PduType.GetNext);
 
                     // portDuplex
-                    request.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.5.1.4.1.1.10"));
+                    request.VariableBindings.Add(new VariableBinding(SnmpOids.PortDuplex));
 
                     // c2900PortDuplexStatus
-                    request.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.87.1.4.1.1.32"));
+                    request.VariableBindings.Add(new VariableBinding(SnmpOids.C2900PortDuplexStatus));
 
                     // dot3StatsDuplexStatus
-                    request.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.10.7.2.1.19"));
+                    request.VariableBindings.Add(new VariableBinding(SnmpOids.EtherLikePortDuplex));
 
                     // portIfIndex and c2900PortIfIndex: the interface index of the first row of
                     // the two Cisco tables, which are indexed by module and port.
@@ -175,7 +175,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             foreach (VariableBinding binding in e.Reply.Pdu.VariableBindings)
             {
                 // c2900PortDuplexStatus
-                if (binding.Name.Matches("1.3.6.1.4.1.9.9.87.1.4.1.1.32"))
+                if (binding.Name.Matches(SnmpOids.C2900PortDuplexStatus))
                 {
                     duplex = binding.Value;
                     type = binding.Name;
@@ -196,7 +196,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                 }
                 
                 // dot3StatsDuplexStatus
-                if (binding.Name.Matches("1.3.6.1.2.1.10.7.2.1.19"))
+                if (binding.Name.Matches(SnmpOids.EtherLikePortDuplex))
                 {
                     duplex = binding.Value;
                     type = binding.Name;
@@ -221,7 +221,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                 }
 
                 // portDuplex
-                if (binding.Name.Matches("1.3.6.1.4.1.9.5.1.4.1.1.10"))
+                if (binding.Name.Matches(SnmpOids.PortDuplex))
                 {
                     duplex = binding.Value;
                     type = binding.Name;

@@ -4,6 +4,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
     using System.Collections.Generic;
 
     using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+    using SyveBex.CiscoSwitchHealthMonitor.Snmp;
     using SyveBex.NetflowAnalyser.Snmp;
 
     /// <summary>
@@ -51,7 +52,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
             // The agent may return a noSuchObject value or a different OID; only an octet string
             // under sysName counts as a result.
-            if (!name.Matches("1.3.6.1.2.1.1.5") || !(variable is AsnOctetString))
+            if (!name.Matches(SnmpOids.Hostname) || !(variable is AsnOctetString))
             {
                 SwitchComplete(e.Switch);
                 return;

@@ -77,8 +77,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
             Pdu pdu = new Pdu(PduType.GetRequest);
 
-            pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.1.1.0"));
-            pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.1.2.0"));
+            pdu.VariableBindings.Add(new VariableBinding(SnmpOids.SysDesc));
+            pdu.VariableBindings.Add(new VariableBinding(SnmpOids.SysObjectId));
             // Only the entPhysicalName instance at index 1 is requested, so a device whose first
             // physical entity has a different index returns an error value or no name for this
             // binding.
@@ -113,7 +113,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                 // can still report the others.
                 if (!(binding.Value is SnmpV2Error))
                 {
-                    if (binding.Name.Matches("1.3.6.1.2.1.1.1.0"))
+                    if (binding.Name.Matches(SnmpOids.SysDesc))
                     {
                         // Only the first matching value of each kind is kept; later duplicates in
                         // the same reply are ignored.
@@ -122,14 +122,14 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                             iosVersionString = binding.Value.ToString();
                         }
                     }
-                    else if (binding.Name.Matches("1.3.6.1.2.1.1.2.0"))
+                    else if (binding.Name.Matches(SnmpOids.SysObjectId))
                     {
                         if (sysObjectId == null)
                         {
                             sysObjectId = binding.Value.ToString();
                         }
                     }
-                    else if (binding.Name.Matches("1.3.6.1.2.1.47.1.1.1.1.2"))
+                    else if (binding.Name.Matches(SnmpOids.EntPhysicalDescr))
                     {
                         if (entPhysname == null)
                         {

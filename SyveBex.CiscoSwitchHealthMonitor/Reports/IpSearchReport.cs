@@ -133,7 +133,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 				// No non-repeaters and up to 50 rows per request; later pages continue from the
 				// last name received.
 				var pdu = new GetBulkRequestPdu(0, 50);
-				pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.4.22.1.2"));
+				pdu.VariableBindings.Add(new VariableBinding(SnmpOids.IPNetToMediaPhysAddress));
 				this.SendRequest(new Switch(this.RouterAddress), pdu);
 				return;
 			}
@@ -165,7 +165,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 
 				// A walk leaves the subtree when it runs past its end, so the first foreign name
 				// marks the end of the table.
-				if (!binding.Name.Matches("1.3.6.1.2.1.4.22.1.2")) {
+				if (!binding.Name.Matches(SnmpOids.IPNetToMediaPhysAddress)) {
 					// The end of the tree was reached, our IP wasn't there.
 					break;
 				}
@@ -196,7 +196,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 
 			// Another page is requested only while the last name is still inside the table;
 			// otherwise the address was not present and the report completes.
-			if (lastBinding != null && lastBinding.Name.Matches("1.3.6.1.2.1.4.22.1.2")) {
+			if (lastBinding != null && lastBinding.Name.Matches(SnmpOids.IPNetToMediaPhysAddress)) {
 				// Get the next part of the table.
 				var pdu = new GetBulkRequestPdu(0, 50);
 				pdu.VariableBindings.Add(new VariableBinding(lastBinding.Name));

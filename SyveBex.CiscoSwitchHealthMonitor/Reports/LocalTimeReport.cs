@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+using SyveBex.CiscoSwitchHealthMonitor.Snmp;
 using SyveBex.NetflowAnalyser.Snmp;
 
 namespace SyveBex.CiscoSwitchHealthMonitor.Reports
@@ -45,7 +46,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             AsnValue value = binding.Value;
             AsnObjectIdentifier objectIdentifier = binding.Name;
 
-            if (!objectIdentifier.Matches("1.3.6.1.4.1.9.9.168.1.1.10") || value is SnmpV2Error)
+            if (!objectIdentifier.Matches(SnmpOids.CntpSysClock) || value is SnmpV2Error)
             {
                 this.SwitchComplete(e.Switch);
                 return;

@@ -80,7 +80,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             VariableBinding outErrors = e.Reply.Pdu.VariableBindings[1];
 
             // The walk has left the counter columns, so the switch is done.
-            if (!inErrors.Name.Matches("1.3.6.1.2.1.2.2.1.14") || !outErrors.Name.Matches("1.3.6.1.2.1.2.2.1.20"))
+            if (!inErrors.Name.Matches(SnmpOids.InterfaceInboundErrors) || !outErrors.Name.Matches(SnmpOids.InterfaceOutboundErrors))
             {
                 SwitchComplete(e.Switch, true, false, GetCompletedPortCount(e.Switch));
                 return;
@@ -154,8 +154,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                 if (switchResponsesRecieved)
                 {
                     var pdu = new Pdu(PduType.V2GetNext);
-                    pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.2.2.1.14"));
-                    pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.2.2.1.20"));
+                    pdu.VariableBindings.Add(new VariableBinding(SnmpOids.InterfaceInboundErrors));
+                    pdu.VariableBindings.Add(new VariableBinding(SnmpOids.InterfaceOutboundErrors));
 
                     SendRequest(@switch, pdu);
                 }

@@ -6,6 +6,7 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using SyveBex.CiscoSwitchHealthMonitor.Nodes;
 using Switch = SyveBex.CiscoSwitchHealthMonitor.Nodes.Switch;
+using SyveBex.CiscoSwitchHealthMonitor.Snmp;
 using SyveBex.NetflowAnalyser.Snmp;
 
 namespace SyveBex.CiscoSwitchHealthMonitor.Reports
@@ -69,7 +70,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                 foreach (var vlan in vlans)
                 {
                     var pdu = new Pdu(PduType.GetRequest);
-                    pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.17.4.3.1.2." + macOid));
+                    pdu.VariableBindings.Add(new VariableBinding(SnmpOids.Dot1dTpFdbPort + "." + macOid));
 
                     lock (this.requestVlans)
                     {
@@ -96,14 +97,14 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                 var currentVariableBinding = e.Reply.Pdu.VariableBindings[0];
                 // The returned name is checked against the expected prefix before it is
                 // processed.
-                if (currentVariableBinding.Name.Matches("1.3.6.1.2.1.17.4.3.1.2"))
+                if (currentVariableBinding.Name.Matches(SnmpOids.Dot1dTpFdbPort))
                 {
                     var result = ProcessBridgePort(e.Switch, e.RequestID, currentVariableBinding);
                     // True means this VLAN's chain has ended, whether with a result or with
                     // nothing found.
                     if (result) { CompleteRequest(e.Switch); }
                 }
-                else if (currentVariableBinding.Name.Matches("1.3.6.1.2.1.17.1.4.1.2"))
+                else if (currentVariableBinding.Name.Matches(SnmpOids.Dot1dBasePortIfIndex))
                 {
                     var result = ProcessIfIndex(e.Switch, e.RequestID, currentVariableBinding);
                     if (result) { CompleteRequest(e.Switch); }
@@ -115,7 +116,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             {
                 var nameBinding = e.Reply.Pdu.VariableBindings[0];
                 var aliasBinding = e.Reply.Pdu.VariableBindings[1];
-                if (nameBinding.Name.Matches("1.3.6.1.2.1.31.1.1.1.1") && aliasBinding.Name.Matches("1.3.6.1.2.1.31.1.1.1.18"))
+                if (nameBinding.Name.Matches(SnmpOids.InterfaceName) && aliasBinding.Name.Matches(SnmpOids.InterfaceAlias))
                 {
                     var result = ProcessIfData(e.Switch, e.RequestID, nameBinding, aliasBinding);
                     if (result) { CompleteRequest(e.Switch); }
@@ -154,7 +155,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             if (!bridgePort.HasValue || bridgePort.Value == 0) { return true; }
 
             var pdu = new Pdu(PduType.GetRequest);
-            pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.17.1.4.1.2." + bridgePort.Value));
+            pdu.VariableBindings.Add(new VariableBinding(SnmpOids.Dot1dBasePortIfIndex + "." + bridgePort.Value));
 
             lock (this.requestVlans)
             {
@@ -178,8 +179,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             if (!ifIndex.HasValue) { return true; }
 
             var pdu = new Pdu(PduType.GetRequest);
-            pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.31.1.1.1.1." + ifIndex.Value));
-            pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.31.1.1.1.18." + ifIndex.Value));
+            pdu.VariableBindings.Add(new VariableBinding(SnmpOids.InterfaceName + "." + ifIndex.Value));
+            pdu.VariableBindings.Add(new VariableBinding(SnmpOids.InterfaceAlias + "." + ifIndex.Value));
 
             lock (this.requestVlans)
             {

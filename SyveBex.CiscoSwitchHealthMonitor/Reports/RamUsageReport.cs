@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+using SyveBex.CiscoSwitchHealthMonitor.Snmp;
 using SyveBex.NetflowAnalyser.Snmp;
 
 namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
@@ -26,7 +27,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 
             // No non-repeaters and up to 50 repetitions for each request.
             var requestPdu = new GetBulkRequestPdu(0, 50);
-            requestPdu.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.48.1.1.1.5"));
+            requestPdu.VariableBindings.Add(new VariableBinding(SnmpOids.MemoryPoolUsed));
 
             SendRequest(switches, requestPdu);
         }
@@ -53,13 +54,13 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
             foreach (var variable in e.Reply.Pdu.VariableBindings) {
                 // Values from the used column are counted both as used and toward the total, while
                 // values from the free column add only to the total.
-                if (variable.Name.Matches("1.3.6.1.4.1.9.9.48.1.1.1.5") || variable.Name.Matches("1.3.6.1.4.1.9.9.48.1.1.1.6")) {
+                if (variable.Name.Matches(SnmpOids.MemoryPoolUsed) || variable.Name.Matches(SnmpOids.MemoryPoolFree)) {
                     var gauge = variable.Value as AsnGauge;
 
                     if (gauge != null) {
                         var nuGauge = gauge.Value;
 
-                        if (variable.Name.Matches("1.3.6.1.4.1.9.9.48.1.1.1.5")) {
+                        if (variable.Name.Matches(SnmpOids.MemoryPoolUsed)) {
                             ramInfo.UsedRam += nuGauge;
                             ramInfo.TotalRam += nuGauge;
                         } else {

@@ -289,7 +289,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 			// VLAN column; HandleVlanPdu asks for the next page while replies stay inside the
 			// column.
 			var r = new GetBulkRequestPdu(0, 50);
-			r.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.46.1.3.1.1.2"));
+			r.VariableBindings.Add(new VariableBinding(SnmpOids.VtpVlanState));
 
 			SendRequest(switches, r, RequestType.Vlan);
 		}
@@ -365,7 +365,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
 			foreach (var binding in e.Reply.Pdu.VariableBindings)
 			{
-				if (binding.Name.Matches("1.3.6.1.4.1.9.9.46.1.3.1.1.2"))
+				if (binding.Name.Matches(SnmpOids.VtpVlanState))
 				{
 					// The VLAN id is the last sub-identifier of the row OID.
 					var vlanId = binding.Name.Value.Last();
@@ -461,7 +461,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 			// Interface names are paged 100 rows at a time. Each complete page triggers a
 			// follow-up request from the last OID.
 			var r = new GetBulkRequestPdu(0, 100);
-			r.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.2.2.1.2"));
+			r.VariableBindings.Add(new VariableBinding(SnmpOids.InterfaceDescription));
 			SendRequest(switches, r, RequestType.InterfaceName);
 		}
 
@@ -504,7 +504,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 			{
 				foreach (var binding in e.Reply.Pdu.VariableBindings)
 				{
-					if (binding.Name.Matches("1.3.6.1.2.1.2.2.1.2"))
+					if (binding.Name.Matches(SnmpOids.InterfaceDescription))
 					{
 						// The interface index is the last sub-identifier, and it keys the
 						// per-switch dictionaries used by the Get* accessors.
@@ -562,7 +562,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 				return;
 
 			var r = new GetBulkRequestPdu(0, 100);
-			r.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.2.2.1.8"));
+			r.VariableBindings.Add(new VariableBinding(SnmpOids.InterfaceOperationalState));
 			SendRequest(switches, r, RequestType.InterfaceOperState);
 		}
 
@@ -596,7 +596,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 			{
 				foreach (var binding in e.Reply.Pdu.VariableBindings)
 				{
-					if (binding.Name.Matches("1.3.6.1.2.1.2.2.1.8"))
+					if (binding.Name.Matches(SnmpOids.InterfaceOperationalState))
 					{
 						var index = binding.Name.Value[binding.Name.Value.Length - 1];
 						// The cast assumes the value is an AsnInteger. Any other type throws
@@ -650,7 +650,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 				return;
 
 			var r = new GetBulkRequestPdu(0, 100);
-			r.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.31.1.1.1.18"));
+			r.VariableBindings.Add(new VariableBinding(SnmpOids.InterfaceAlias));
 			SendRequest(switches, r, RequestType.InterfaceAlias);
 		}
 
@@ -684,7 +684,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 			{
 				foreach (var binding in e.Reply.Pdu.VariableBindings)
 				{
-					if (binding.Name.Matches("1.3.6.1.2.1.31.1.1.1.18"))
+					if (binding.Name.Matches(SnmpOids.InterfaceAlias))
 					{
 						var index = binding.Name.Value[binding.Name.Value.Length - 1];
 						var alias = binding.Value.ToString();

@@ -1,6 +1,7 @@
 using System.Diagnostics.Contracts;
 using System.Collections.Generic;
 using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+using SyveBex.CiscoSwitchHealthMonitor.Snmp;
 using SyveBex.NetflowAnalyser.Snmp;
 using System.Linq;
 
@@ -30,7 +31,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             // One GetBulk request for the fault table, asking for up to 50 rows per reply with no
             // non-repeating entries.
             var pdu = new GetBulkRequestPdu(0, 50);
-            pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.243.1.1.1.6"));
+            pdu.VariableBindings.Add(new VariableBinding(SnmpOids.CiscoHealthMonitorCatastrophicFaults));
             this.SendRequest(switches, pdu);
         }
 
@@ -63,15 +64,15 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             foreach (VariableBinding binding in e.Reply.Pdu.VariableBindings)
             {
                 var count = binding.Value as AsnGauge;
-                if (binding.Name.Matches("1.3.6.1.4.1.9.9.243.1.1.1.6"))
+                if (binding.Name.Matches(SnmpOids.CiscoHealthMonitorCatastrophicFaults))
                 {
                     if (count != null) faults.AddCatastrophicFaults(count.Value);
                 }
-                else if (binding.Name.Matches("1.3.6.1.4.1.9.9.243.1.1.1.7"))
+                else if (binding.Name.Matches(SnmpOids.CiscoHealthMonitorCriticalFaults))
                 {
                     if (count != null) faults.AddCriticalFaults(count.Value);
                 }
-                else if (binding.Name.Matches("1.3.6.1.4.1.9.9.243.1.1.1.8"))
+                else if (binding.Name.Matches(SnmpOids.CiscoHealthMonitorHighSeverityFaults))
                 {
                     if (count != null) faults.AddHighSeverityFaults(count.Value);
                 }

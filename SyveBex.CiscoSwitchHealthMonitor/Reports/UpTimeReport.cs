@@ -4,6 +4,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
     using System.Collections.Generic;
 
     using SyveBex.CiscoSwitchHealthMonitor.Nodes;
+    using SyveBex.CiscoSwitchHealthMonitor.Snmp;
     using SyveBex.NetflowAnalyser.Snmp;
 
     /// <summary>
@@ -47,7 +48,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
             // An SnmpV2Error value such as noSuchObject means the agent has no data for this
             // switch.
-            if (!name.Matches("1.3.6.1.6.3.10.2.1.3") || variable is SnmpV2Error)
+            if (!name.Matches(SnmpOids.SnmpEngineTime) || variable is SnmpV2Error)
             {
                 SwitchComplete(e.Switch);
                 return;
