@@ -47,8 +47,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor
         {
             MaxAddress = new IPAddress(new Byte[] { 255, 255, 255, 255 });
 
-            var minByteValues = new Byte[4];
-            MinAddress = new IPAddress(minByteValues);
+            MinAddress = new IPAddress(new Byte[4]);
         }
     }
 }

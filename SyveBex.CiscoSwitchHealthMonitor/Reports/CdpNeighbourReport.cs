@@ -133,9 +133,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 			// Continues the walk from the last name received, 30 rows at a time, until the table
 			// is left.
 			VariableBinding lastBinding = e.Reply.Pdu.VariableBindings.Last();
-			var binding2 = new VariableBinding(lastBinding.Name);
 			var pdu = new GetBulkRequestPdu(0, 30);
-			pdu.VariableBindings.Add(binding2);
+			pdu.VariableBindings.Add(new VariableBinding(lastBinding.Name));
 			this.SendRequest(e.Switch, pdu);
 		}
 

@@ -75,7 +75,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
         /// Records one interface table for a switch; when all three are in, starts walking the
         /// duplex columns.
         /// </summary>
-        private void InterfaceResponseReceived(Switch @switch, SwitchState defaultState, bool success)
+        private void InterfaceResponseReceived(Switch @switch, SwitchState receivedTable, bool success)
         {
             if (success)
             {
@@ -85,14 +85,14 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                 {
                     if (!readySwitches.TryGetValue(@switch, out state))
                     {
-                        state = defaultState;
+                        state = receivedTable;
                         readySwitches.Add(@switch, state);
                     }
                     else
                     {
                         // OR keeps the tables already received, so the order of arrival does not
                         // matter.
-                        state |= defaultState;
+                        state |= receivedTable;
                         readySwitches[@switch] = state;
                     }
 
@@ -290,14 +290,13 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
             // Continuing from the returned name walks the same column to its next row, with the
             // next row's interface index cell in a Cisco port table.
-            var pair = new VariableBinding(type);
-            var reply = new Pdu(PduType.GetNext);
-            reply.VariableBindings.Add(pair);
+            var request = new Pdu(PduType.GetNext);
+            request.VariableBindings.Add(new VariableBinding(type));
             var ifIndexName = GetPortIfIndexName(type);
             if (ifIndexName != null)
-                reply.VariableBindings.Add(new VariableBinding(ifIndexName));
+                request.VariableBindings.Add(new VariableBinding(ifIndexName));
 
-            SendRequest(e.Switch, reply);
+            SendRequest(e.Switch, request);
         }
     }
 }

@@ -88,7 +88,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
         {
             // Any error ends the whole switch at once, regardless of the other VLAN chains still
             // outstanding.
-            if (e.Error != null || e.Reply.Pdu.ErrorStatus != 0 || e.Reply.Pdu.VariableBindings.Count == 0)
+            if (e.Error != null || e.Reply.Pdu.ErrorStatus != ErrorStatus.NoError || e.Reply.Pdu.VariableBindings.Count == 0)
             {
                 SwitchComplete(e.Switch);
             }

@@ -33,12 +33,12 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
         }
 
         protected override void SnmpResultReceived(SnmpResponseEventArgs e) {
-            if (e.Error != null || e.Reply.Pdu.ErrorStatus != 0) {
+            if (e.Error != null || e.Reply.Pdu.ErrorStatus != ErrorStatus.NoError) {
                 SwitchComplete(e.Switch);
                 return;
             }
 
-            var hasError = true;
+            var walkEnded = true;
             AsnObjectIdentifier nextOid = null;
 
             RamInfo ramInfo;
@@ -58,27 +58,27 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
                     var gauge = variable.Value as AsnGauge;
 
                     if (gauge != null) {
-                        var nuGauge = gauge.Value;
+                        var value = gauge.Value;
 
                         if (variable.Name.Matches(SnmpOids.MemoryPoolUsed)) {
-                            ramInfo.UsedRam += nuGauge;
-                            ramInfo.TotalRam += nuGauge;
+                            ramInfo.UsedRam += value;
+                            ramInfo.TotalRam += value;
                         } else {
-                            ramInfo.TotalRam += nuGauge;
+                            ramInfo.TotalRam += value;
                         }
 
-                        hasError = false;
+                        walkEnded = false;
                         nextOid = variable.Name;
                     }
                 } else {
                     // Any binding outside the two columns means the walk has gone past the table,
                     // which ends the walk for this switch.
-                    hasError = true;
+                    walkEnded = true;
                     break;
                 }
             }
 
-            if (hasError) {
+            if (walkEnded) {
                 // A total that wrapped past the uint range can end up below the used value, so no
                 // result is reported for that switch.
                 if (ramInfo.UsedRam <= ramInfo.TotalRam) {

@@ -198,8 +198,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 					switchStates.Add(theSwitch, state);
 				}
 
-				var ar = new ActiveRequest { RequestID = requestData.RequestId };
-				state.ActiveRequests.Add(requestData.RequestId, ar);
+				state.ActiveRequests.Add(requestData.RequestId, new ActiveRequest { RequestID = requestData.RequestId });
 			}
 
 			snmpSender.SendRequest(theSwitch, requestData, snmpCancellationToken);
@@ -225,8 +224,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 					switchStates.Add(theSwitch, state);
 				}
 
-				var ar = new ActiveRequest { RequestID = requestData.RequestId };
-				state.ActiveRequests.Add(requestData.RequestId, ar);
+				state.ActiveRequests.Add(requestData.RequestId, new ActiveRequest { RequestID = requestData.RequestId });
 			}
 
 			snmpSender.SendRequest(theSwitch, requestData, vlan, snmpCancellationToken);
@@ -930,8 +928,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 						switchStates.Add(@switch, state);
 					}
 
-					var ar = new ActiveRequest { RequestID = requestData.RequestId, RequestType = requestType };
-					state.ActiveRequests.Add(requestData.RequestId, ar);
+					state.ActiveRequests.Add(requestData.RequestId, new ActiveRequest { RequestID = requestData.RequestId, RequestType = requestType });
 				}
 			}
 
