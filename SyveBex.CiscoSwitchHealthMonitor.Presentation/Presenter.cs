@@ -1516,20 +1516,20 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
                 Group parent = (Group)e.State;
 
                 // Leave out all IP addresses that exist already in the root group
-                var tempList = new HashSet<Switch>(from address in e.Addresses
+                var newSwitches = new HashSet<Switch>(from address in e.Addresses
                                         select new Switch(address) into @switch
                                         where !RootGroup.ContainsIP(@switch.IP)
                                         select @switch);
 
                 // Switches are subscribed before they are added so their data reflects later
                 // reachability and host name changes.
-                foreach (var s in tempList)
+                foreach (var s in newSwitches)
                     SubscribeEventsRecursive(s);
 
                 // The count comes from the add itself; anything not accepted is counted as
                 // ignored, as are addresses already in the tree since those were filtered out
                 // beforehand.
-                int added = parent.Add(tempList);
+                int added = parent.Add(newSwitches);
                 int ignored = e.Addresses.Count - added;
 
                 OnImportCompleted(new ImportCompletedEventArgs(added, ignored, e.Error));
