@@ -57,7 +57,6 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
 			}
 			catch (FileNotFoundException)
 			{
-				;
 			}
 
 			Text = (versionInfo != null) ? string.Format("{0} {1}", Resources.ApplicationTitle, versionInfo.FileVersion) : Resources.ApplicationTitle;

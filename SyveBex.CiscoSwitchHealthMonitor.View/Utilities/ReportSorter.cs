@@ -82,7 +82,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View.Utilities
         public override int Compare(object x, object y)
         {
             // Data items for comparison.
-            System.Windows.Forms.ListViewItem listItem = (System.Windows.Forms.ListViewItem)x, subItem = (System.Windows.Forms.ListViewItem)y;
+            System.Windows.Forms.ListViewItem firstItem = (System.Windows.Forms.ListViewItem)x, secondItem = (System.Windows.Forms.ListViewItem)y;
             // Relative order value initial pretended value.
             int valueResult = 0;
 
@@ -93,13 +93,13 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View.Utilities
                 case 0:
                     // Switch names are compared with culture-sensitive String.CompareTo and not in
                     // natural order, so "sw10" sorts before "sw9".
-                    valueResult = CompareSwitch(listItem.SubItems[0].Text, subItem.SubItems[0].Text);
+                    valueResult = CompareSwitch(firstItem.SubItems[0].Text, secondItem.SubItems[0].Text);
                     break;
                 case 1:
                     // The Tag of the clicked subitem must hold a SpanningTreeType; any other Tag
                     // throws InvalidCastException, and a null Tag throws NullReferenceException
                     // when unboxed.
-                    valueResult = CompareSpanningTreeTypes((SyveBex.CiscoSwitchHealthMonitor.SNMP.SpanningTreeType)listItem.SubItems[SortingColumn].Tag, (SyveBex.CiscoSwitchHealthMonitor.SNMP.SpanningTreeType)subItem.SubItems[SortingColumn].Tag);
+                    valueResult = CompareSpanningTreeTypes((SyveBex.CiscoSwitchHealthMonitor.SNMP.SpanningTreeType)firstItem.SubItems[SortingColumn].Tag, (SyveBex.CiscoSwitchHealthMonitor.SNMP.SpanningTreeType)secondItem.SubItems[SortingColumn].Tag);
                     break;
             }
 
@@ -165,7 +165,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View.Utilities
         public override int Compare(object x, object y)
         {
             // Data items for comparison.
-            System.Windows.Forms.ListViewItem listItem = (System.Windows.Forms.ListViewItem)x, subItem = (System.Windows.Forms.ListViewItem)y;
+            System.Windows.Forms.ListViewItem firstItem = (System.Windows.Forms.ListViewItem)x, secondItem = (System.Windows.Forms.ListViewItem)y;
             // Relative order value initial pretended value.
             int valueResult = 0;
 
@@ -174,17 +174,17 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View.Utilities
                 case 0:
                 // Columns 0 and 3 use plain culture-sensitive string order.
                 case 3:
-                    valueResult = CompareString(listItem.SubItems[SortingColumn].Text, subItem.SubItems[SortingColumn].Text);
+                    valueResult = CompareString(firstItem.SubItems[SortingColumn].Text, secondItem.SubItems[SortingColumn].Text);
                     break;
                 case 1:
                 case 2:
                     // Columns 1 and 2 use natural order, so "Gi1/0/9" comes before "Gi1/0/10".
-                    valueResult = this.CompareAlphaNumString(listItem.SubItems[SortingColumn].Text, subItem.SubItems[SortingColumn].Text);
+                    valueResult = this.CompareAlphaNumString(firstItem.SubItems[SortingColumn].Text, secondItem.SubItems[SortingColumn].Text);
                     break;
                 default:
                     // Columns past 3 also use plain string order; an index with no matching
                     // subitem throws ArgumentOutOfRangeException.
-                    valueResult = CompareString(listItem.SubItems[SortingColumn].Text, subItem.SubItems[SortingColumn].Text);
+                    valueResult = CompareString(firstItem.SubItems[SortingColumn].Text, secondItem.SubItems[SortingColumn].Text);
                     break;
             }
 
@@ -261,25 +261,25 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View.Utilities
         public override int Compare(object x, object y)
         {
             // Data items for comparison.
-            System.Windows.Forms.ListViewItem listItem = (System.Windows.Forms.ListViewItem)x, subItem = (System.Windows.Forms.ListViewItem)y;
+            System.Windows.Forms.ListViewItem firstItem = (System.Windows.Forms.ListViewItem)x, secondItem = (System.Windows.Forms.ListViewItem)y;
             // Relative order value initial pretended value.
             int valueResult = 0;
 
             switch (SortingColumn)
             {
                 case 0:
-                    valueResult = CompareSwitch(listItem.SubItems[0].Text, subItem.SubItems[0].Text);
+                    valueResult = CompareSwitch(firstItem.SubItems[0].Text, secondItem.SubItems[0].Text);
                     break;
                 case 1:
                     // Fault columns sort on the Tag and not on the displayed text. The Tag must be
                     // a boxed long, because a boxed int fails this cast.
-                    valueResult = CompareFaultCount((long)listItem.SubItems[1].Tag,(long) subItem.SubItems[1].Tag);
+                    valueResult = CompareFaultCount((long)firstItem.SubItems[1].Tag,(long) secondItem.SubItems[1].Tag);
                     break;
                 case 2:
-                    valueResult = CompareFaultCount((long)listItem.SubItems[2].Tag, (long)subItem.SubItems[2].Tag);
+                    valueResult = CompareFaultCount((long)firstItem.SubItems[2].Tag, (long)secondItem.SubItems[2].Tag);
                     break;
                 case 3:
-                    valueResult = CompareFaultCount((long)listItem.SubItems[3].Tag, (long)subItem.SubItems[3].Tag);
+                    valueResult = CompareFaultCount((long)firstItem.SubItems[3].Tag, (long)secondItem.SubItems[3].Tag);
                     break;
             }
 
