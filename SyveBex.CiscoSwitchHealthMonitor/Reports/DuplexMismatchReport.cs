@@ -279,7 +279,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                 {
                     // The row's interface index is the key. For example, the name
                     // 1.3.6.1.2.1.10.7.2.1.19.10101 yields the key 10101.
-                    int originalIfIndex = GetInterfaceIndex(binding.Name, e.Reply.Pdu.VariableBindings);
+                    int ifIndex = GetInterfaceIndex(binding.Name, e.Reply.Pdu.VariableBindings);
                     nextOid = binding.Name;
                     DuplexState? state = GetDuplexState(binding);
 
@@ -289,7 +289,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     {
                         // Add throws on a duplicate key. A repeated ifIndex would arise only if a
                         // continued walk returned an already-seen row.
-                        cdpInfo.InterfaceDuplexValues.Add(originalIfIndex, state.Value);
+                        cdpInfo.InterfaceDuplexValues.Add(ifIndex, state.Value);
                     }
                 }
                 else if (ifIndexColumn != null && binding.Name.Matches(ifIndexColumn))
@@ -431,10 +431,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             }
 
             // Continue walking the table from the last OID received.
-            VariableBinding nextBinding = new VariableBinding(e.Reply.Pdu.VariableBindings.Last().Name);
-
             GetBulkRequestPdu pdu = new GetBulkRequestPdu(0, 50);
-            pdu.VariableBindings.Add(nextBinding);
+            pdu.VariableBindings.Add(new VariableBinding(e.Reply.Pdu.VariableBindings.Last().Name));
             SendRequest(e.Switch, pdu);
         }
 

@@ -84,8 +84,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 				}
 				IncrementCompletedPortCount(e.Switch);
 
-				// Bit 0x200 of the port status value is read as the error-disabled flag.
-				bool errDisable = ((((AsnInteger)replyVariableBinding.Value).Value & 0x200) == 0x200);
+				// The ErrDisable bit of the port status value is read as the error-disabled flag.
+				bool errDisable = ((((AsnInteger)replyVariableBinding.Value).Value & (int)PortStatus.ErrDisable) == (int)PortStatus.ErrDisable);
 				OnResultReceived(
 					new ErrDisableReportResultReceivedEventArgs(e.Switch, portDescription, errDisable)
 				);
@@ -97,9 +97,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 			}
 			// Asks for the entry after the one just returned, so the table is walked one row per
 			// request until the OID leaves PortStatus.
-			VariableBinding vb = new VariableBinding(replyOid);
 			Pdu pdu = new Pdu(PduType.GetNext);
-			pdu.VariableBindings.Add(vb);
+			pdu.VariableBindings.Add(new VariableBinding(replyOid));
 			pdu.VariableBindings.Add(new VariableBinding(GetPortIfIndexName(replyOid)));
 			SendRequest(e.Switch, pdu);
 		}
