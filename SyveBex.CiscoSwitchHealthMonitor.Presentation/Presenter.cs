@@ -838,7 +838,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Presentation
             Report reportToRun;
             // Only a boxed true counts as automatic; null, a false bool or any other object gives
             // a manual run of the shared report instance.
-            bool automatic = state != null && state is bool && (bool)state;
+            bool automatic = state is bool && (bool)state;
 
             switch(report)
             {
