@@ -502,10 +502,10 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
                 MessageBoxIcon.Warning) == DialogResult.Yes) {
                 // The selection is copied into an array before deleting, because deleting nodes
                 // can change SelectedNodes. Enumerating it directly while it changes would throw.
-                TreeNode[] tempNodes = new TreeNode[this.SelectedNodes.Count];
-                this.SelectedNodes.CopyTo(tempNodes, 0);
+                TreeNode[] nodesToDelete = new TreeNode[this.SelectedNodes.Count];
+                this.SelectedNodes.CopyTo(nodesToDelete, 0);
 
-                foreach (TreeNode node in tempNodes) {
+                foreach (TreeNode node in nodesToDelete) {
                     // Each node is deleted through its own presenter request, one per selected
                     // node.
                     this.presenter.DeleteNodeRequest(this.nodeMap[node]);
@@ -824,29 +824,29 @@ namespace SyveBex.CiscoSwitchHealthMonitor.View
 
             // The counts are taken over the root's ChildSwitches. The stats describe the whole
             // tree, not the current selection.
-            Int32 numTotalSwitches = rootNodeData.ChildSwitches.Count();
-            this.lblTotalSwitchesCount.Text = String.Format("{0} in DB", numTotalSwitches);
+            Int32 switchCount = rootNodeData.ChildSwitches.Count();
+            this.lblTotalSwitchesCount.Text = String.Format("{0} in DB", switchCount);
 
             // The same variable is reused for each state count, and each count is written to its
             // label right away.
-            numTotalSwitches = rootNodeData.ChildSwitches.Count(switchData =>
+            switchCount = rootNodeData.ChildSwitches.Count(switchData =>
                 switchData.Reachability == ReachabilityState.Both
             );
             // Switches that answer ping and SNMP go to the green label.
-            this.lblGreenSwitchesCount.Text = numTotalSwitches.ToString();
+            this.lblGreenSwitchesCount.Text = switchCount.ToString();
 
-            numTotalSwitches = rootNodeData.ChildSwitches.Count(switchData =>
+            switchCount = rootNodeData.ChildSwitches.Count(switchData =>
                 switchData.Reachability == ReachabilityState.PingReachable
             );
             // Switches that answer ping only go to the yellow label.
-            this.lblYellowSwitchesCount.Text = numTotalSwitches.ToString();
+            this.lblYellowSwitchesCount.Text = switchCount.ToString();
 
-            numTotalSwitches = rootNodeData.ChildSwitches.Count(switchData =>
+            switchCount = rootNodeData.ChildSwitches.Count(switchData =>
                 switchData.Reachability == ReachabilityState.Unreachable
             );
             // Unreachable switches go to the red label. Switches in any other state are counted
             // only in the total.
-            this.lblRedSwitchesCount.Text = numTotalSwitches.ToString();
+            this.lblRedSwitchesCount.Text = switchCount.ToString();
         }
 
         /// <summary>
