@@ -46,8 +46,8 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 				// taking one next value each; only the CDP cache table repeats, up to 50 rows.
 				var pdu = new GetBulkRequestPdu(3, 50);
 				pdu.VariableBindings.Add(new VariableBinding(SnmpOids.Hostname));
-				pdu.VariableBindings.Add(new VariableBinding(new AsnObjectIdentifier("1.3.6.1.2.1.47.1.1.1.1.13.1")));
-				pdu.VariableBindings.Add(new VariableBinding(new AsnObjectIdentifier("1.3.6.1.2.1.47.1.1.1.1.2.1")));
+				pdu.VariableBindings.Add(new VariableBinding(new AsnObjectIdentifier(SnmpOids.EntPhysicalModelName + ".1")));
+				pdu.VariableBindings.Add(new VariableBinding(new AsnObjectIdentifier(SnmpOids.EntPhysicalDescr + ".1")));
 				pdu.VariableBindings.Add(new VariableBinding(SnmpOids.CdpCacheTable));
 				this.SendRequest(@switch, pdu);
 			} else {

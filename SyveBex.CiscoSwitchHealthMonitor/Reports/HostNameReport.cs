@@ -26,7 +26,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
         protected override void RunInternal(IEnumerable<Switch> switches)
         {
             var pdu = new Pdu(PduType.V2Get);
-            pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.1.5.0"));
+            pdu.VariableBindings.Add(new VariableBinding(SnmpOids.Hostname + ".0"));
 
             SendRequest(switches, pdu);
         }

@@ -79,10 +79,10 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
             pdu.VariableBindings.Add(new VariableBinding(SnmpOids.SysDesc));
             pdu.VariableBindings.Add(new VariableBinding(SnmpOids.SysObjectId));
-            // Only the entPhysicalName instance at index 1 is requested, so a device whose first
+            // Only the entPhysicalDescr instance at index 1 is requested, so a device whose first
             // physical entity has a different index returns an error value or no name for this
             // binding.
-            pdu.VariableBindings.Add(new VariableBinding(new AsnObjectIdentifier("1.3.6.1.2.1.47.1.1.1.1.2.1")));
+            pdu.VariableBindings.Add(new VariableBinding(new AsnObjectIdentifier(SnmpOids.EntPhysicalDescr + ".1")));
 
             // A single GetRequest is sent for all switches. Each reply is handled on its own in
             // SnmpResultReceived, which always completes the switch.
@@ -105,7 +105,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
             string iosVersionString = null;
             string sysObjectId = null;
-            string entPhysname = null;
+            string physicalDescription = null;
 
             foreach (VariableBinding binding in e.Reply.Pdu.VariableBindings)
             {
@@ -131,13 +131,13 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
                     }
                     else if (binding.Name.Matches(SnmpOids.EntPhysicalDescr))
                     {
-                        if (entPhysname == null)
+                        if (physicalDescription == null)
                         {
-                            entPhysname = binding.Value.ToString();
+                            physicalDescription = binding.Value.ToString();
                         }
                     }
 
-                    if (iosVersionString != null && sysObjectId != null && entPhysname != null)
+                    if (iosVersionString != null && sysObjectId != null && physicalDescription != null)
                     {
                         break;
                     }
@@ -146,14 +146,14 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
 
             // A result is reported if at least one attribute was found, and the missing ones fall
             // back in ParseVersion and GetDeviceName.
-            if (iosVersionString == null && sysObjectId == null && entPhysname == null)
+            if (iosVersionString == null && sysObjectId == null && physicalDescription == null)
             {
                 SwitchComplete(e.Switch);
                 return;
             }
 
             OnResultReceived(
-                new InventoryReportResultReceivedEventArgs(e.Switch, ParseVersion(iosVersionString), GetDeviceName(sysObjectId, entPhysname)));
+                new InventoryReportResultReceivedEventArgs(e.Switch, ParseVersion(iosVersionString), GetDeviceName(sysObjectId, physicalDescription)));
             SwitchComplete(e.Switch);
         }
 

@@ -71,10 +71,9 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 			this.expectingTable = false;
 			// Ping to get the traffic passing now so the router has an ARP entry.
 			using (var ping = new Ping()) {
-				int i;
 				// Every ping is attempted even when an earlier one fails; the replies are ignored,
 				// since the only aim is to make the router resolve the address.
-				for (i = 0; i < WakeUpPings; i++) {
+				for (int i = 0; i < WakeUpPings; i++) {
 					try {
 						// The timeout is 300 milliseconds per ping, so this loop blocks the caller
 						// for at most about a second.
@@ -94,7 +93,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 
 			// Look for the IP address.
 			var thisRequest = new Pdu(PduType.GetRequest);
-			thisRequest.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.4.35.1.4.2." + Ipv4 + "." + IPAddress));
+			thisRequest.VariableBindings.Add(new VariableBinding(SnmpOids.IPNetToPhysicalPhysAddress + ".2." + Ipv4 + "." + IPAddress));
 			this.SendRequest(new Switch(this.RouterAddress), thisRequest);
 		}
 
@@ -109,7 +108,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports {
 				// The response was the result from the initial search
 				if (e.Reply.Pdu.VariableBindings.Count != 1) {
 					this.Complete();
-				} else if (!e.Reply.Pdu.VariableBindings[0].Name.Matches("1.3.6.1.2.1.4.35.1.4.2." + Ipv4 + "." + IPAddress)) {
+				} else if (!e.Reply.Pdu.VariableBindings[0].Name.Matches(SnmpOids.IPNetToPhysicalPhysAddress + ".2." + Ipv4 + "." + IPAddress)) {
 					this.Complete();
 				} else {
 					VariableBinding binding = e.Reply.Pdu.VariableBindings[0];

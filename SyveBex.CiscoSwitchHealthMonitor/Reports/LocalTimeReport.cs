@@ -28,7 +28,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
         protected override void RunInternal(IEnumerable<Switch> switches)
         {
             Pdu pdu = new Pdu(PduType.GetRequest);
-            pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.168.1.1.10.0"));
+            pdu.VariableBindings.Add(new VariableBinding(SnmpOids.CntpSysClock + ".0"));
             this.SendRequest(switches, pdu);
         }
 

@@ -49,7 +49,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
         {
             if (success)
             {
-                var vlans = new List<VlanInfo>(GetVlans(@switch).Where(vlan => vlan.State == Snmp.VtpVlanState.Operational));
+                var vlans = new List<VlanInfo>(GetVlans(@switch).Where(vlan => vlan.State == VtpVlanState.Operational));
                 // With no operational VLANs the switch completes here, but execution continues and
                 // stores a count of zero.
                 if (vlans.Count == 0) { SwitchComplete(@switch); }

@@ -6,6 +6,7 @@ using System.Net;
 using System.Threading;
 using SyveBex.CiscoSwitchHealthMonitor.Nodes;
 using Switch = SyveBex.CiscoSwitchHealthMonitor.Nodes.Switch;
+using SyveBex.CiscoSwitchHealthMonitor.Snmp;
 using SyveBex.NetflowAnalyser.Snmp;
 
 namespace SyveBex.CiscoSwitchHealthMonitor.Reports
@@ -79,7 +80,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
             // Duplicate switches collapse here, so each is asked for sysName only once.
             var switchSet = new HashSet<Switch>(switches);
             var request = new Pdu(PduType.Get);
-            request.VariableBindings.Add(new VariableBinding("1.3.6.1.2.1.1.5.0")); // sysName
+            request.VariableBindings.Add(new VariableBinding(SnmpOids.Hostname + ".0")); // sysName
 
             // SNMP requests go out on a pool thread so the pings below start without waiting for
             // them.

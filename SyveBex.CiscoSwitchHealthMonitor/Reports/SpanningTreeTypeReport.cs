@@ -29,7 +29,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
         protected override void RunInternal(IEnumerable<Switch> switches)
         {
             Pdu pdu = new Pdu(PduType.GetRequest);
-            pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.4.1.9.9.82.1.6.1.0"));
+            pdu.VariableBindings.Add(new VariableBinding(SnmpOids.StpxSpanningTreeType + ".0"));
             this.SendRequest(switches, pdu);
         }
 

@@ -26,7 +26,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Reports
         protected override void RunInternal(IEnumerable<Switch> switches)
         {
             var pdu = new Pdu(PduType.V2Get);
-            pdu.VariableBindings.Add(new VariableBinding("1.3.6.1.6.3.10.2.1.3.0"));
+            pdu.VariableBindings.Add(new VariableBinding(SnmpOids.SnmpEngineTime + ".0"));
 
             SendRequest(switches, pdu);
         }
