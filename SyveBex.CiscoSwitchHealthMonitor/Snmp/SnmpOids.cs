@@ -78,7 +78,7 @@ namespace SyveBex.CiscoSwitchHealthMonitor.Snmp
 			RootNode = new OidNode(string.Empty);
 			AddOidNode(Hostname, "sysName");
 			AddOidNode(PortDuplex, "portDuplex");
-			AddOidNode(SnmpOids.EtherLikePortDuplex, "dot3StatsDuplexStatus");
+			AddOidNode(EtherLikePortDuplex, "dot3StatsDuplexStatus");
 			AddOidNode(C2900PortDuplexStatus, "c2900PortDuplexStatus");
 			//1.3.6.1.4.1.9.5.1.4.1.1.23 - portAdditionalOperStatus - crucial for telling us what's wrong with the port - mainly for errdisable though
 			AddOidNode(PortStatus, "portAdditionalOperStatus");
